@@ -1,0 +1,54 @@
+using UnityEngine;
+
+public class DialogDailyRewardScript : MonoBehaviour {
+
+	public UISprite[] sures;
+	public UISprite box;
+	private CoinDbo dbo = new CoinDbo();
+
+	// Use this for initialization
+	void Awake () {
+	}
+	
+	void Start () {
+		int fa = dbo.ComboDays();
+		if (fa > 0) {
+			gameObject.GetComponent<Animation>().Play("ShowDialogs");
+			switch (fa) {
+			case 1:
+				sures[0].gameObject.SetActive(true);
+				dbo.AddCoin(5);
+				break;
+
+			case 2:
+				sures[1].gameObject.SetActive(true);
+				dbo.AddCoin(10);
+				break;
+
+			case 3:
+				sures[2].gameObject.SetActive(true);
+				dbo.AddCoin(15);
+				break;
+
+			case 4:
+				sures[3].gameObject.SetActive(true);
+				dbo.AddCoin(20);
+				break;
+
+			case 5:
+				box.spriteName = "day5_bg2";
+				int tmp = Random.Range(0,50);
+				dbo.AddCoin(tmp);
+				break;
+			
+			default:
+				break;
+			}
+
+		}
+	}
+
+	// Update is called once per frame
+	void Update () {
+	}
+}
