@@ -38,6 +38,13 @@ public class PanelLeaderboardController : MonoBehaviour {
 	}
 
     void LoadRecordListByType(string strConstStr) {
+        foreach (Transform t in recordListRoot.transform) Destroy(t.gameObject);
+        int n = 0;
+        foreach (SyvolinLocalLeaderboard.LeaderboardItemRecord r in new SyvolinLocalLeaderboard(strConstStr).MyList) {
+            GameObject go = Instantiate(prefabByItem) as GameObject;
+            go.transform.parent = recordListRoot.transform;
+            go.GetComponent<RecordItemController>().SetInfo(++n, r.userName, r.userScore, r.submitTime);
+        }
     }
 
     void OnEnable() {

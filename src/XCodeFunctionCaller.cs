@@ -1,20 +1,20 @@
 using UnityEngine;
 
 public class XCodeFunctionCaller : MonoBehaviour {
-	public static void ElleLia_InstallAdBanner()
+	public static void SyvolinMe_InstallAdBanner()
 	{
 		if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor) {
 
 		}
 	}
 
-	public static void ElleLia_UninstallAdBanner()
+	public static void SyvolinMe_UninstallAdBanner()
 	{
 		if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor) {
 		}
 	}
 
-	public static bool ElleLia_IsAdInstalled()
+	public static bool SyvolinMe_IsAdInstalled()
 	{
 		if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor) {
 		}

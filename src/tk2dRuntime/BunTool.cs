@@ -35,12 +35,6 @@ public enum Version
     full
 }
 
-public enum ChooseLevel 
-{
-    Level,
-    SubLevel
-}
-
 /// <summary>
 /// Each name lists the ratio followed by example resolutions. AR_Unknown comes last, after every
 /// named ratio.
