@@ -150,15 +150,15 @@ public class DialogShop : MonoBehaviour {
 
 		if(num1 > 0)
 		{
-			dbo.BuyTool(CoinDbo.KEY_TEMP_TOOL_STEP, 1);
+			dbo.AddTool(CoinDbo.KEY_TEMP_TOOL_STEP, 1);
 		}
 		if(num2 > 0)
 		{
-			dbo.BuyTool(CoinDbo.KEY_TEMP_TOOL_BOMB, 1);
+			dbo.AddTool(CoinDbo.KEY_TEMP_TOOL_BOMB, 1);
 		}
 		if(num3 > 0)
 		{
-			dbo.BuyTool(CoinDbo.KEY_TEMP_TOOL_T, 1);
+			dbo.AddTool(CoinDbo.KEY_TEMP_TOOL_T, 1);
 		}
 
 		gotoplayGame();
