@@ -511,7 +511,7 @@ public class BunTableController : MonoBehaviour {
 			if(cell.Type.Effect == BunEffect.Push){
 				cell.Bun.Type = new TypeSet(BunEffect.Bun, BunType.Empty, BunAction.Move, 1);
 			}
-			if(cell.Type.Effect != BunEffect.Wall){
+			if(gameLogic.GetPushCell(x, y).Contains(cell)){
 				cell.Bun.Status = BunState.Die;
 				GetScoreLogic(1, false);
 			}

@@ -763,7 +763,7 @@ public class SpriteBun : MonoBehaviour
         for (int i = 0; i < nextCells.Count; i++)
         {
             GridCell gc = nextCells[i] as GridCell;
-            if (gc.Type.Effect == BunEffect.Bug)
+            if (gc.Type.Effect == BunEffect.Bug || gc.Type.Effect == BunEffect.Mud)
             {
                 gc.Bun.Status = BunState.Died;
             }
@@ -859,7 +859,7 @@ public class SpriteBun : MonoBehaviour
 
         if (Type.Effect == BunEffect.Second)
         {
-            if (LoadingController.gameTarget.Set == TargetSet.Second)
+            if (LoadingController.gameTarget.Set == TargetSet.Time)
             {
                 BunTableController.Instance.PlayTimeadded();
 
@@ -1018,9 +1018,20 @@ public class SpriteBun : MonoBehaviour
 
     /****************************iTweenMethod*****************************/
 
+    // ends a landing bounce (and its input lock), which would hold the bun where it landed
+    public void StopBounce()
+    {
+        if (isDownAni)
+        {
+            isDownAni = LoadingController.isDown = false;
+            size = 0;
+            transform.localScale = new Vector3(x, y, z);
+        }
+    }
+
     void MoveToPosition(SpriteBun me, Vector3 target, BunState status)
     {
-
+        StopBounce();
         Vector3 start = me.transform.position;
 
         Vector3 end = target;
@@ -1460,7 +1471,7 @@ public class SpriteBun : MonoBehaviour
 
     void ExchangeWithPosition(float time, SpriteBun me, SpriteBun target, bool isSuccess)
     {
-
+        StopBounce();
         Vector3 start = me.transform.position;
 
         Vector3 end = target.transform.position;
@@ -1560,6 +1571,7 @@ public class SpriteBun : MonoBehaviour
 
     public void GatherTo()
     {
+        StopBounce();
         this.originalPosition = this.transform.position;
 
         Vector3 start = this.transform.position;

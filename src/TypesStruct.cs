@@ -21,7 +21,7 @@ public class TypeSet
 		/// </summary>
 		public TypeSet(){}
 	
-		public TypeSet(BunEffect e, BunType t, BunAction a, int c)
+		public TypeSet(BunEffect e, BunType t, BunAction a, int c = 0)
 		{
 			Action = a;
 			effect = e;

@@ -215,7 +215,8 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random rnd = new System.Random();
+		// the setting RANDOM_SEED makes a run repeatable (the README's example session)
+		static System.Random rnd = int.TryParse(Environment.GetEnvironmentVariable("RANDOM_SEED"), out int seed) ? new System.Random(seed) : new System.Random();
 		public static int Range(int min, int max) => max <= min ? min : rnd.Next(min, max);
 		public static float Range(float min, float max) => min + (float)rnd.NextDouble() * (max - min);
 		public static float value => (float)rnd.NextDouble();
