@@ -37,19 +37,6 @@ public static class GameScene
 		Add<Animation>(p).AddClip(Clip(length), clip);
 		return p;
 	}
-	// a click plays the panel's clip forward (enabling it) or back (disabling it after), then calls method of receiver
-	static GameObject Play(GameObject button, GameObject panel, string clip, bool forward, GameObject receiver = null, string method = null)
-	{
-		UIButtonPlayAnimation a = Add<UIButtonPlayAnimation>(button);
-		a.target = panel.GetComponent<Animation>();
-		a.clipName = clip;
-		a.playDirection = forward ? Direction.Forward : Direction.Reverse;
-		a.ifDisabledOnPlay = EnableCondition.EnableThenPlay;
-		a.disableWhenFinished = forward ? DisableCondition.DoNotDisable : DisableCondition.DisableAfterReverse;
-		a.eventReceiver = receiver;
-		a.callWhenFinished = method;
-		return button;
-	}
 	static Camera Cam(string name, Vector3 pos, int layer, float depth)
 	{
 		Camera c = Add<Camera>(Obj(name));
@@ -201,7 +188,7 @@ public static class GameScene
 			Set("ItemPrice", Label("Price" + n, shop));
 			Set("ItemNum", Sprite<UISprite>("Num" + n, shop, "num_bg"));
 			Set("Lock", Sprite<UISprite>("Lock" + n, shop, "bun_lock"));
-			GameObject add = Play(Btn("Button_Add" + n, shop, "+"), buyItem, "ShowDialogs", true);
+			GameObject add = Play(Btn("Button_Add" + n, shop, "+"), buyItem, "ShowDialogs", true).gameObject;
 			Wire(add, buyItem, "OnBuyItemOpen");
 			Set("Add", add);
 			Set("BuyCoin", Btn("Button_BuyCoin" + n, shop, "coins", glo, "BuyCoin"));

@@ -61,7 +61,7 @@ public static class Scenes
 		return p;
 	}
 	// a click plays clip of panel forward (enabling it first) or back (disabling it after), then calls back method of receiver
-	static UIButtonPlayAnimation Play(GameObject button, GameObject panel, string clip, bool forward, GameObject receiver = null, string method = null)
+	public static UIButtonPlayAnimation Play(GameObject button, GameObject panel, string clip, bool forward, GameObject receiver = null, string method = null)
 	{
 		UIButtonPlayAnimation a = Add<UIButtonPlayAnimation>(button);
 		a.target = panel.GetComponent<Animation>();

@@ -1,8 +1,8 @@
-// Stand-in for the tk2d tile map: the data tk2dRuntime.TileMap.RenderMeshBuilder reads, and ForceBuild to make the chunk meshes.
+// Stand-in for the tk2d tile map: the data tk2dRuntime.TileMap.RenderMeshBuilder reads.
 using UnityEngine;
 using tk2dRuntime.TileMap;
 
-public class tk2dTileMap : MonoBehaviour, tk2dRuntime.ISpriteCollectionForceBuild
+public class tk2dTileMap : MonoBehaviour
 {
 	public tk2dTileMapData data = new tk2dTileMapData();
 	public tk2dSpriteCollectionData spriteCollection;
@@ -15,31 +15,6 @@ public class tk2dTileMap : MonoBehaviour, tk2dRuntime.ISpriteCollectionForceBuil
 
 	// Marks a changed mesh for the editor to save: there is no editor here.
 	public void TouchMesh(Mesh mesh) { }
-
-	public bool UsesSpriteCollection(tk2dSpriteCollectionData c) { return spriteCollection == c; }
-
-	// Gives each chunk an object (mesh filter, renderer) placed at its corner of the map, builds every chunk mesh, and marks all clean.
-	public void ForceBuild()
-	{
-		if (data.tilePrefabs.Length < spriteCollection.spriteDefinitions.Length)
-			System.Array.Resize(ref data.tilePrefabs, spriteCollection.spriteDefinitions.Length);
-		foreach (Layer layer in Layers)
-			for (int i = 0; i < layer.chunks.Length; ++i)
-				if (layer.chunks[i].gameObject == null) {
-					GameObject go = layer.chunks[i].gameObject = new GameObject("Chunk");
-					go.transform.parent = transform;
-					go.transform.localPosition = new Vector3(i % layer.numColumns * layer.divX * data.tileSize.x, i / layer.numColumns * layer.divY * data.tileSize.y, 0);
-					go.AddComponent<MeshFilter>();
-					go.AddComponent<MeshRenderer>();
-				}
-		RenderMeshBuilder.Build(this, false, true);
-		foreach (Layer layer in Layers)
-			foreach (SpriteChunk chunk in layer.chunks)
-				chunk.Dirty = false;
-		foreach (ColorChunk chunk in ColorChannel.chunks)
-			if (chunk != null)
-				chunk.Dirty = false;
-	}
 }
 
 public class tk2dTileMapData
