@@ -555,7 +555,7 @@ public class GameLogic
 				}
 			}
 		}
-		for (int n=0; n<100; n++) {
+		for (int n=0; n<1000; n++) {
 			for (int i=sets.Count-1; i>=0; i--) {
 				int k = Random.Range(0, i + 1);
 				BunType s = sets[k];

@@ -27,6 +27,7 @@ public class LoadingController : MonoBehaviour {
 	// Use this for initialization
  	void Start () {
 		LevelsData ld = new LevelsData(Const.FILE_LEVEL_DATA);
+		ld.InitLevelData();
 		ld.SetNewItem(paramInt, gameStatus.currentLevel, gameStatus.totalScore, gameStatus.stars);
 		ld.SaveDataToFile(string.Empty);
 		ld.GetDataItem(gameStatus.currentLevel);

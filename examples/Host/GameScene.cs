@@ -69,15 +69,7 @@ public static class GameScene
 		hud = Cam("Camera-UIRoot3D", Vector3.zero, HudLayer, 1);
 		Cam("Camera-UIRoot3D-Front", Vector3.zero, FrontLayer, 2);
 
-		GameObject glo = Obj("_GameLevelController");
-		GameLevelController glc = Add<GameLevelController>(glo);
-		glc.gameCamera2D = game;
-		glc.normalScreenWidth = 400;
-		glc.normalBoardBottomPos = 80;
-		glc.shadeBackGround = Sprite<UISprite>("Sprite-Shade", null, "shade");
-		glc._filledaprite2 = Sprite<UIFilledSprite>("DarkLayer-Shade", null, "dark");
-
-		// the board: buns, their back frames (ice) and corner sprites are pooled from templates
+		// the board (before the game controller, so its falls start in the frame a line clears): buns, their back frames (ice) and corner sprites are pooled from templates
 		GameObject table = Obj("BunTable");
 		table.SetActive(false);
 		Add<Animation>(table).AddClip(Clip(1f), "ShowBunTable");
@@ -95,6 +87,15 @@ public static class GameScene
 		Add<tk2dSprite>(btc.bunCorner);
 		Add<MeshRenderer>(btc.bunCorner);
 		table.SetActive(true);
+
+		GameObject glo = Obj("_GameLevelController");
+		GameLevelController glc = Add<GameLevelController>(glo);
+		glc.gameCamera2D = game;
+		glc.normalScreenWidth = 400;
+		glc.normalBoardBottomPos = 80;
+		glc.shadeBackGround = Sprite<UISprite>("Sprite-Shade", null, "shade");
+		glc._filledaprite2 = Sprite<UIFilledSprite>("DarkLayer-Shade", null, "dark");
+
 
 		// dialogs
 		GameObject stageClear = Panel("Panel-StageClear", "ShowStageClear", 1f);
