@@ -13,25 +13,10 @@ public class GameLogicTests : TestEnv
 		from y in Enumerable.Range(0, LoadingController.gameSize.rows) select At(x, y);
 	static Target Goal => LoadingController.gameTarget;
 
-	static void Play(int level)
+	// the board at rest, full, nothing logged
+	static new void Settle()
 	{
-		Scenes.Register();
-		LoadingController.gameStatus = new GameStatus { currentLevel = level - 1 };
-		LoadingController.isTargetBarShow = LoadingController.isDown = false;
-		LoadingController.lastMoveTime = 0;
-		Driver.LoadScene("EasyClixClassic");
-		for (int i = 0; i < 300 && !LoadingController.isTargetBarShow; i++) Driver.Step();
-		Settle();
-	}
-
-	// until no bun moves for a few frames
-	static void Settle()
-	{
-		for (int i = 0, quiet = 0; quiet < 5; i++, Driver.Step())
-		{
-			Assert.True(i < 900, "the board does not settle");
-			quiet = LoadingController.runingBunCount == 0 && !LoadingController.isDown ? quiet + 1 : 0;
-		}
+		TestEnv.Settle();
 		Assert.Empty(Driver.Errors);
 		Assert.All(Board, c => Assert.True(c.Type.Set != BunType.Empty && c.Bun.Status == BunState.Yes, "cell " + c.x + " " + c.y + " " + c.Type.Set));
 	}
@@ -159,7 +144,6 @@ public class GameLogicTests : TestEnv
 			lb.SaveDataToFile();
 		}
 		Driver.Errors.Clear();	// a new leaderboard logs that it has no file yet
-		Scenes.Register();
 		Driver.LoadScene("LevelMain");
 		Driver.Step(2);
 		string Rows() => string.Join(" | ", GameObject.Find("Grid-Records").transform.Cast<Transform>()

@@ -8,18 +8,7 @@ using Xunit;
 // The scenes' jobs, played in the host's scenes the way the host plays them: its typed commands, frames stepped.
 public class SceneTests : TestEnv
 {
-	public SceneTests()
-	{
-		LoadingController.gameStatus = new GameStatus();
-		(LoadingController.targetSceneName, LoadingController.paramInt) = ("LevelMain", 1);
-		LoadingController.isTargetBarShow = LoadingController.isDown = false;
-		(LoadingController.lastMoveTime, LoadingController.runingBunCount) = (0, 0);
-		LevelManager.currentChoose = ChooseLevel.MainLevel;
-		Scenes.Register();
-	}
-
 	static void Run(params string[] lines) { foreach (string l in lines) Commands.Execute(l); }
-	static void Until(Func<bool> done, string what) { for (int i = 0; !done(); i++, Driver.Step()) Assert.True(i < 900, what); }
 	static int Coins => new CoinDbo().CoinNum();
 	static GameObject Find(string name) => GameObject.Find(name);
 	static string Text(string name) => Find(name).GetComponent<UILabel>().text;
@@ -34,20 +23,6 @@ public class SceneTests : TestEnv
 		Driver.Step();
 		Driver.Errors.Clear();	// the level file, not there on a first run, is logged missing
 		Driver.Step();
-	}
-
-	// the game scene at a level, the board at rest
-	static void Play(int level)
-	{
-		LoadingController.gameStatus.currentLevel = level - 1;
-		Driver.LoadScene("EasyClixClassic");
-		Until(() => LoadingController.isTargetBarShow, "the target bar shows");
-		Settle();
-	}
-	static void Settle()
-	{
-		int quiet = 0;
-		Until(() => (quiet = LoadingController.runingBunCount == 0 && !LoadingController.isDown ? quiet + 1 : 0) > 5, "the board settles");
 	}
 
 	void NoErrors() => Assert.True(Driver.Errors.Count == 0, string.Join("\n", Driver.Errors));
