@@ -23,7 +23,6 @@ namespace UnityEngine
 			Log(name + "." + field);
 			return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(field) : default;
 		}
-		public void SetStatic<T>(string field, T value) => Log(name + "." + field + " = " + value);
 		public void Dispose() { }
 	}
 

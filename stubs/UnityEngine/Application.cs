@@ -8,11 +8,9 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
-		public static bool isEditor => false;
 		public static bool isPlaying => true;
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static int targetFrameRate { get; set; } = -1;
-		public static string loadedLevelName => Driver.CurrentScene;
 		public static string persistentDataPath
 		{
 			get
@@ -36,7 +34,6 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; } = Driver.FrameTime;
 		public static float timeScale { get; set; } = 1;
 		public static float realtimeSinceStartup { get; internal set; }
-		public static int frameCount => Driver.frame;
 	}
 
 	public static class Screen
@@ -54,7 +51,6 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) { Driver.Errors.Add(message + ""); Console.Error.WriteLine("Error: " + message); }
 		public static void LogError(object message, Object context) => LogError(message);
-		public static void LogException(Exception e) => LogError(e);
 	}
 
 	public static class Input
@@ -73,9 +69,7 @@ namespace UnityEngine
 		public static bool GetButtonDown(string name) => name == "Fire1" && GetMouseButtonDown(0);
 		public static bool GetButtonUp(string name) => name == "Fire1" && GetMouseButtonUp(0);
 		public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
-		public static bool GetKey(KeyCode key) => keys.Contains(key);
 		public static Touch[] touches => new Touch[0];
 		public static int touchCount => 0;
-		public static Touch GetTouch(int index) => touches[index];
 	}
 }

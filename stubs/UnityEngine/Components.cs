@@ -31,7 +31,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1, maxDistance = 500, minDistance = 1;
-		public bool mute, loop, playOnAwake = true;
+		public bool loop;
 		bool playing;
 		float until;
 		public bool isPlaying => playing && (loop || Time.time < until);
@@ -40,15 +40,13 @@ namespace UnityEngine
 		public void Stop() => playing = false;
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
 	}
-	public class AudioListener : Behaviour { public static float volume = 1; public static bool pause; }
 
 	public class Light : Behaviour
 	{
 		public Color color = Color.white;
-		public float intensity = 1, range = 10;
 	}
 
-	public class AnimationClip : Object { public float length; public WrapMode wrapMode; }
+	public class AnimationClip : Object { public float length; }
 
 	// playback is timing only: the state's time runs with game time and its speed
 	[Serializable]
@@ -56,23 +54,18 @@ namespace UnityEngine
 	{
 		public string name;
 		public AnimationClip clip;
-		public WrapMode wrapMode;
 		internal bool playing;
 		float t, speed_ = 1, at;
 		public float length => clip == null ? 0 : clip.length;
 		public float speed { get { Sync(); return speed_; } set { Sync(); speed_ = value; } }
 		public float time { get { Sync(); return t; } set { Sync(); t = value; } }
-		public float normalizedTime { get => length == 0 ? 0 : time / length; set => time = value * length; }
 		public bool enabled { get { Sync(); return playing; } set { Sync(); playing = value; } }
 		internal void Sync()
 		{
 			if (playing)
 			{
 				t += (Time.time - at) * speed_;
-				WrapMode w = wrapMode != WrapMode.Default ? wrapMode : clip != null ? clip.wrapMode : WrapMode.Default;
-				if (w == WrapMode.Loop) t = Mathf.Repeat(t, length);
-				else if (w == WrapMode.PingPong) t = Mathf.PingPong(t, length);
-				else if (t > length || t < 0) { if (w == WrapMode.ClampForever) t = Mathf.Clamp(t, 0, length); else { playing = false; t = 0; } }
+				if (t > length || t < 0) { playing = false; t = 0; }
 			}
 			at = Time.time;
 		}
@@ -81,21 +74,17 @@ namespace UnityEngine
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
-		public WrapMode wrapMode;
 		List<AnimationState> states = new List<AnimationState>();
 
 		public void AddClip(AnimationClip clip, string name)
 		{
 			states.RemoveAll(s => s.name == name);
-			states.Add(new AnimationState { name = name, clip = clip, wrapMode = wrapMode });
+			states.Add(new AnimationState { name = name, clip = clip });
 			if (this.clip == null) this.clip = clip;
 		}
 		public AnimationState this[string name] => states.Find(s => s.name == name);
-		public int GetClipCount() => states.Count;
 		public IEnumerator GetEnumerator() => states.ToArray().GetEnumerator();
 		public bool isPlaying => states.Any(s => s.enabled);
-		public bool IsPlaying(string name) => this[name]?.enabled == true;
 		public bool Play() => clip != null && Play(states.First(s => s.clip == clip).name);
 		// others stop; the state runs on from its time (0 once a clip has ended)
 		public bool Play(string name)
@@ -106,10 +95,7 @@ namespace UnityEngine
 			st.enabled = true;
 			return true;
 		}
-		public bool CrossFade(string name, float fadeLength = 0.3f) => Play(name);
 		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; } }
 		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
-		public void Rewind(string name) { if (this[name] != null) this[name].time = 0; }
-		public void Sample() { }
 	}
 }

@@ -9,7 +9,7 @@ namespace UnityEngine
 	public class YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public class AsyncOperation : YieldInstruction { public bool isDone; public float progress => isDone ? 1 : 0; public bool allowSceneActivation = true; }
+	public class AsyncOperation : YieldInstruction { public bool isDone; public float progress => isDone ? 1 : 0; }
 
 	public sealed class Coroutine : YieldInstruction
 	{
@@ -76,7 +76,6 @@ namespace UnityEngine
 		public void StopCoroutine(string method) => Stop(c => c.method == method);
 		public void StopCoroutine(IEnumerator routine) => Stop(c => c.root == routine);
 		public void StopCoroutine(Coroutine routine) => Stop(c => c == routine);
-		public void StopAllCoroutines() => Stop(c => true);
 		void Stop(System.Func<Coroutine, bool> which) { foreach (Coroutine c in Driver.routines.Where(c => c.owner == (object)this && which(c))) c.done = true; }
 
 		public void Invoke(string method, float time) => Driver.invokes.Add(new Driver.Invocation { owner = this, method = method, due = Time.time + time, rate = -1 });

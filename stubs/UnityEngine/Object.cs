@@ -53,7 +53,6 @@ namespace UnityEngine
 		public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(method, value, options);
 		public void SendMessage(string method, SendMessageOptions options) => go.SendMessage(method, null, options);
 		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.BroadcastMessage(method, value, options);
-		public bool CompareTag(string t) => go.tag == t;
 	}
 
 	public class Behaviour : Component
@@ -147,9 +146,6 @@ namespace UnityEngine
 		}
 
 		public static GameObject Find(string name) => Driver.Live().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-		public static GameObject FindWithTag(string tag) => Driver.Live().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-		public static GameObject[] FindGameObjectsWithTag(string tag) => Driver.Live().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 
 		// Messages reach every script of the object, private methods too; an IEnumerator result runs as a coroutine.
 		public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)

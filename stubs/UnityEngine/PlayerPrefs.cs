@@ -27,13 +27,9 @@ namespace UnityEngine
 		static void Set(string key, char type, string value) { P[key] = (type, value); Save(); }
 
 		public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i') is string s ? int.Parse(s) : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0) => Get(key, 'f') is string s ? float.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
 		public static void SetInt(string key, int value) => Set(key, 'i', value.ToString(CultureInfo.InvariantCulture));
-		public static void SetFloat(string key, float value) => Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture));
 		public static void SetString(string key, string value) => Set(key, 's', value);
-		public static bool HasKey(string key) => P.ContainsKey(key);
-		public static void DeleteKey(string key) { P.Remove(key); Save(); }
 		public static void DeleteAll() { P.Clear(); Save(); }
 		public static void Save() => File.WriteAllLines(FilePath, P.Select(kv => kv.Value.Item1 + "\t" + Uri.EscapeDataString(kv.Key) + "\t" + Uri.EscapeDataString(kv.Value.Item2 ?? "")));
 	}

@@ -27,7 +27,6 @@ namespace UnityEngine
 	{
 		public TextAsset(string text) { this.text = text; }
 		public string text { get; }
-		public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
 		public override string ToString() => text;
 	}
 
@@ -45,7 +44,6 @@ namespace UnityEngine
 		public Material(Shader shader) { this.shader = shader; }
 		public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; colors = new Dictionary<string, Color>(source.colors); name = source.name; }
 		public void SetColor(string property, Color c) { if (property == "_Color") color = c; else colors[property] = c; }
-		public Color GetColor(string property) => property == "_Color" ? color : colors.TryGetValue(property, out Color c) ? c : default;
 	}
 
 	public class Mesh : Object
