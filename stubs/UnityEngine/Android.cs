@@ -14,9 +14,6 @@ namespace UnityEngine
 		void Log(string method, object[] args) => Log(name + "." + method + "(" + string.Join(", ", args.Select(a => a is string s ? "\"" + s + "\"" : a?.ToString() ?? "null")) + ")");
 
 		public void Call(string method, params object[] args) => Log(method, args);
-		public T Call<T>(string method, params object[] args) { Log(method, args); return default; }
-		public void CallStatic(string method, params object[] args) => Log(method, args);
-		public T CallStatic<T>(string method, params object[] args) { Log(method, args); return default; }
 		// a static object field (the current activity) is a stand-in object of that name; other fields are empty
 		public T GetStatic<T>(string field)
 		{

@@ -24,7 +24,6 @@ namespace UnityEngine
 		public static void LoadLevel(string name) => Driver.QueueLoad(name);
 		public static AsyncOperation LoadLevelAsync(string name) => Driver.QueueLoad(name);
 		public static void Quit() { Debug.Log("Application.Quit"); Driver.QuitRequested = true; }
-		public static void OpenURL(string url) => Debug.Log("Application.OpenURL " + url);
 	}
 
 	public static class Time

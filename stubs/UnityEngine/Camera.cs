@@ -13,7 +13,6 @@ namespace UnityEngine
 		public Color backgroundColor;
 
 		public static Camera[] allCameras => Driver.Live().Where(g => g.Running).SelectMany(g => g.components.OfType<Camera>()).Where(c => c.enabled).OrderBy(c => c.depth).ToArray();
-		public static Camera main => allCameras.FirstOrDefault(c => c.tag == "MainCamera");
 
 		float Unit => orthographicSize * 2 / Screen.height;
 		// screen z is the distance in front of the camera, which looks along +z

@@ -48,11 +48,7 @@ namespace UnityEngine
 			foreach (Component c in g.components.Skip(1)) map[c] = n.Attach(c.GetType());
 			foreach (Transform child in s)
 			{
-				Transform ct = Tree(child.gameObject, map).transform;
-				Vector3 lp = ct.localPosition, ls = ct.localScale;
-				Quaternion lr = ct.localRotation;
-				ct.SetParent(t, false);
-				ct.localPosition = lp; ct.localScale = ls; ct.localRotation = lr;
+				Tree(child.gameObject, map).transform.SetParent(t, false);
 			}
 			return n;
 		}

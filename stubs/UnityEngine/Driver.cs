@@ -70,7 +70,6 @@ namespace UnityEngine
 					if (m == null) Debug.LogError("Trying to Invoke method: " + i.method + " couldn't be called.");
 					else Run(() => m.Invoke(i.owner, null), i.owner);
 				}
-				foreach (MonoBehaviour mb in Scripts(true)) if (Usable(mb)) mb.Call("LateUpdate");
 				GUI.BeginFrame();
 				foreach (MonoBehaviour mb in Scripts(true)) if (Usable(mb)) mb.Call("OnGUI");
 				Flush();

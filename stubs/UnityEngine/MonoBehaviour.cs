@@ -8,14 +8,11 @@ namespace UnityEngine
 {
 	public class YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 	public class AsyncOperation : YieldInstruction { public bool isDone; public float progress => isDone ? 1 : 0; }
 
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string method;
-		internal IEnumerator root;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object wait;
 		internal float until;
@@ -28,7 +25,9 @@ namespace UnityEngine
 			while (stack.Count > 0)
 			{
 				IEnumerator e = stack.Peek();
-				bool more = Driver.Run(() => e.MoveNext(), owner);
+				bool more = false;
+				// an exception ends the whole coroutine, as in the engine
+				if (!Driver.Run(() => more = e.MoveNext() || true, owner)) done = true;
 				if (done) return;
 				if (!more) { stack.Pop(); continue; }
 				object y = e.Current;
@@ -42,7 +41,7 @@ namespace UnityEngine
 		}
 		internal bool Ready => wait switch
 		{
-			WaitForSeconds _ => Time.time >= until,
+			WaitForSeconds _ => Time.time >= until && Driver.frame > frame,
 			AsyncOperation op => op.isDone,
 			Coroutine c => c.done,
 			_ => Driver.frame > frame,
@@ -67,22 +66,13 @@ namespace UnityEngine
 		Coroutine Begin(IEnumerator routine, string method)
 		{
 			if (!go.Running) { Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!"); return null; }
-			var c = new Coroutine { owner = this, method = method, root = routine };
+			var c = new Coroutine { owner = this };
 			c.stack.Push(routine);
 			Driver.routines.Add(c);
 			c.Resume();
 			return c;
 		}
-		public void StopCoroutine(string method) => Stop(c => c.method == method);
-		public void StopCoroutine(IEnumerator routine) => Stop(c => c.root == routine);
-		public void StopCoroutine(Coroutine routine) => Stop(c => c == routine);
-		void Stop(System.Func<Coroutine, bool> which) { foreach (Coroutine c in Driver.routines.Where(c => c.owner == (object)this && which(c))) c.done = true; }
 
-		public void Invoke(string method, float time) => Driver.invokes.Add(new Driver.Invocation { owner = this, method = method, due = Time.time + time, rate = -1 });
 		public void InvokeRepeating(string method, float time, float repeatRate) => Driver.invokes.Add(new Driver.Invocation { owner = this, method = method, due = Time.time + time, rate = repeatRate });
-		public void CancelInvoke() => Driver.invokes.RemoveAll(i => i.owner == (object)this);
-		public void CancelInvoke(string method) => Driver.invokes.RemoveAll(i => i.owner == (object)this && i.method == method);
-		public bool IsInvoking() => Driver.invokes.Any(i => i.owner == (object)this);
-		public bool IsInvoking(string method) => Driver.invokes.Any(i => i.owner == (object)this && i.method == method);
 	}
 }

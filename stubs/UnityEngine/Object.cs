@@ -26,8 +26,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float t) { if (!Dead(obj)) Driver.delayed.Add((obj, Time.time + t)); }
 		public static void DestroyImmediate(Object obj) => Driver.DestroyNow(obj);
 		public static void DontDestroyOnLoad(Object obj) { GameObject g = obj as GameObject ?? (obj as Component)?.gameObject; if (g != null) g.transform.root.gameObject.keep = true; }
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-		public static Object FindObjectOfType(Type t) => Driver.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(t.IsInstanceOfType);
 	}
 
 	public class Component : Object
@@ -45,14 +43,12 @@ namespace UnityEngine
 		public Camera camera => go.camera;
 		public Light light => go.light;
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type t) => go.GetComponent(t);
 		public Component GetComponent(string type) => go.GetComponent(type);
 		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
 		public T[] GetComponents<T>() => go.GetComponents<T>();
 		public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(method, value, options);
 		public void SendMessage(string method, SendMessageOptions options) => go.SendMessage(method, null, options);
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.BroadcastMessage(method, value, options);
 	}
 
 	public class Behaviour : Component
@@ -100,7 +96,6 @@ namespace UnityEngine
 			activeSelfField = value;
 			Driver.Changed(this, was);
 		}
-		public void SetActiveRecursively(bool value) { foreach (Transform t in transform) t.gameObject.SetActiveRecursively(value); SetActive(value); }
 
 		public Collider collider => GetComponent<Collider>();
 		public Renderer renderer => GetComponent<Renderer>();
@@ -131,8 +126,6 @@ namespace UnityEngine
 		}
 		public Component AddComponent(Type type)
 		{
-			foreach (RequireComponent r in type.GetCustomAttributes<RequireComponent>(true))
-				if (GetComponent(r.type) == null) AddComponent(r.type);
 			Component c = Attach(type);
 			if (c is MonoBehaviour mb && Running) Driver.Wake(mb);
 			return c;
@@ -154,12 +147,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + method + " has no receiver!");
 		}
 		public void SendMessage(string method, SendMessageOptions options) => SendMessage(method, null, options);
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool any = false;
-			foreach (GameObject g in new[] { this }.Concat(GetComponentsInChildren<Transform>().Select(t => t.gameObject)).Distinct().ToList()) any |= g.Deliver(method, value);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + method + " has no receiver!");
-		}
 		bool Deliver(string method, object value)
 		{
 			if (!Running) return false;

@@ -19,8 +19,6 @@ namespace UnityEngine
 			o.name = Path.GetFileName(path);
 			return cache[path] = o;
 		}
-		public static Object Load(string path, Type type) => Load(path) is Object o && type.IsInstanceOfType(o) ? o : null;
-		public static T Load<T>(string path) where T : Object => Load(path) as T;
 	}
 
 	public class TextAsset : Object
@@ -33,16 +31,15 @@ namespace UnityEngine
 	public class AudioClip : Object { public float length; }
 	public class Texture : Object { public virtual int width { get; set; } public virtual int height { get; set; } }
 	public class Texture2D : Texture { public Texture2D(int width, int height) { this.width = width; this.height = height; } }
-	public class Shader : Object { public static Shader Find(string name) => new Shader { name = name }; }
+	public class Shader : Object { }
 
 	public class Material : Object
 	{
 		public Shader shader;
-		public Texture mainTexture;
 		public Color color = Color.white;
 		Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; colors = new Dictionary<string, Color>(source.colors); name = source.name; }
+		public Material(Material source) { shader = source.shader; color = source.color; colors = new Dictionary<string, Color>(source.colors); name = source.name; }
 		public void SetColor(string property, Color c) { if (property == "_Color") color = c; else colors[property] = c; }
 	}
 

@@ -23,7 +23,6 @@ namespace UnityEngine
 			get => _parent == null ? localRotation : _parent.rotation * localRotation;
 			set => localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
 		}
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 TransformPoint(Vector3 p) => position + Vector3.Scale(lossyScale, p);
 		public Vector3 InverseTransformPoint(Vector3 p) => Div(p - position, lossyScale);
 		static Vector3 Div(Vector3 a, Vector3 b) => new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
@@ -44,7 +43,6 @@ namespace UnityEngine
 		public int childCount => children.Count;
 		public Transform GetChild(int i) => children[i];
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-		public bool IsChildOf(Transform p) => this == p || (_parent != null && _parent.IsChildOf(p));
 		// a path "a/b" goes down one name per step; inactive children are found too
 		public Transform Find(string path)
 		{
@@ -64,7 +62,5 @@ namespace UnityEngine
 			else rotation = Quaternion.Euler(euler) * rotation;
 		}
 		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
-		public void Translate(Vector3 t, Space relativeTo = Space.Self) => position += relativeTo == Space.Self ? rotation * t : t;
-		public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
 	}
 }

@@ -12,11 +12,11 @@ public static class EasySave
 
 	static string PathOf(string fileName) { return Path.Combine(Application.persistentDataPath, fileName); }
 
-	// AES-256-CBC, key from the password by PBKDF2 salted with the random IV that leads the file.
-	static Aes Cipher(byte[] iv)
+	// AES-256-CBC, key: the password's SHA-256; a random IV leads the file.
+	static Aes Cipher()
 	{
 		Aes aes = Aes.Create();
-		aes.Key = Rfc2898DeriveBytes.Pbkdf2(encryptionPassword, iv, 100000, HashAlgorithmName.SHA256, 32);
+		aes.Key = SHA256.HashData(Encoding.UTF8.GetBytes(encryptionPassword));
 		return aes;
 	}
 
@@ -25,7 +25,7 @@ public static class EasySave
 		byte[] data = Encoding.UTF8.GetBytes(value);
 		if (encryptionOn) {
 			byte[] iv = RandomNumberGenerator.GetBytes(16);
-			using (Aes aes = Cipher(iv)) data = [.. iv, .. aes.EncryptCbc(data, iv)];
+			using (Aes aes = Cipher()) data = [.. iv, .. aes.EncryptCbc(data, iv)];
 		}
 		File.WriteAllBytes(PathOf(fileName), data);
 	}
@@ -39,7 +39,7 @@ public static class EasySave
 		if (encryptionOn) {
 			if (data.Length < 16) return null;
 			byte[] iv = data[..16];
-			try { using (Aes aes = Cipher(iv)) data = aes.DecryptCbc(data.AsSpan(16), iv); }
+			try { using (Aes aes = Cipher()) data = aes.DecryptCbc(data.AsSpan(16), iv); }
 			catch (CryptographicException) { return null; }
 		}
 		return Encoding.UTF8.GetString(data);

@@ -110,23 +110,6 @@ namespace tk2dRuntime.TileMap
 		public bool IsEmpty { get { return System.Array.TrueForAll(chunks, c => c == null); } }
 
 		public ColorChunk GetChunk(int x, int y) { return chunks[y * numColumns + x]; }
-
-		// A corner on a chunk border is shared by the chunks on both sides.
-		public void SetColor(int x, int y, Color color)
-		{
-			for (int cy = Mathf.Max(0, (y - 1) / divY); cy <= Mathf.Min(numRows - 1, y / divY); ++cy)
-				for (int cx = Mathf.Max(0, (x - 1) / divX); cx <= Mathf.Min(numColumns - 1, x / divX); ++cx) {
-					ColorChunk chunk = chunks[cy * numColumns + cx];
-					if (chunk == null) {
-						chunk = chunks[cy * numColumns + cx] = new ColorChunk();
-						chunk.colors = new Color[(divX + 1) * (divY + 1)];
-						for (int i = 0; i < chunk.colors.Length; ++i)
-							chunk.colors[i] = clearColor;
-					}
-					chunk.colors[(y - cy * divY) * (divX + 1) + x - cx * divX] = color;
-					chunk.Dirty = true;
-				}
-		}
 	}
 
 	public class ColorChunk
