@@ -8,9 +8,7 @@ public class UIButtonPlayAnimation : MonoBehaviour
 {
 	public Animation target;
 	public string clipName;
-	public Trigger trigger = Trigger.OnClick;
 	public Direction playDirection = Direction.Forward;
-	public bool resetOnPlay;
 	public EnableCondition ifDisabledOnPlay = EnableCondition.DoNothing;
 	public DisableCondition disableWhenFinished = DisableCondition.DoNotDisable;
 	public GameObject eventReceiver;
@@ -18,7 +16,7 @@ public class UIButtonPlayAnimation : MonoBehaviour
 	Direction last = Direction.Reverse, played;
 	AnimationState state;
 
-	void OnClick() { if (enabled && trigger == Trigger.OnClick) Play(); }
+	void OnClick() { if (enabled) Play(); }
 
 	void Play()
 	{
@@ -32,7 +30,7 @@ public class UIButtonPlayAnimation : MonoBehaviour
 		if (s == null) return;
 		played = last = playDirection != Direction.Toggle ? playDirection : last == Direction.Forward ? Direction.Reverse : Direction.Forward;
 		s.speed = Mathf.Abs(s.speed) * (int)played;
-		if (resetOnPlay || !s.enabled) s.time = played == Direction.Forward ? 0f : s.length;
+		if (!s.enabled) s.time = played == Direction.Forward ? 0f : s.length;
 		target.Play(s.name);
 		state = s;
 	}
