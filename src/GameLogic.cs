@@ -474,8 +474,11 @@ public class GameLogic
 		for (int x=0; x<gameSize.columns; x++) {
 			for (int y=0; y<gameSize.rows; y++) {
 				GridCell c = gameGrid[x, y];
+				if (!IsFree(c)) {
+					continue;
+				}
 				TypeSet above = Above(c);
-				if (!IsFree(c) || (above != null && above.Action == BunAction.Move)) {
+				if (above != null && above.Action == BunAction.Move) {
 					continue;
 				}
 				SpriteBun bun = c.Bun;
