@@ -18,8 +18,6 @@ public static class GameScene
 
 	public static void Register() => Driver.AddScene("EasyClixClassic", Build);
 
-	static UILabel Label(string name, GameObject parent, string text = "") { UILabel l = Add<UILabel>(Obj(name, parent)); l.text = text; return l; }
-	static T Sprite<T>(string name, GameObject parent, string sprite) where T : UISprite { T s = Add<T>(Obj(name, parent)); s.spriteName = sprite; return s; }
 	static GameObject Btn(string name, GameObject parent, string text, GameObject target = null, string method = null)
 	{
 		GameObject b = Obj(name, parent);

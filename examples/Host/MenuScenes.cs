@@ -51,8 +51,9 @@ public static class Scenes
 		if (target != null) Wire(b, target, method);
 		return b;
 	}
-	static UILabel Label(string name, GameObject parent, string text = "") { UILabel l = Add<UILabel>(Obj(name, parent)); l.text = text; return l; }
-	static UISprite Sprite(string name, GameObject parent, string sprite = "") { UISprite s = Add<UISprite>(Obj(name, parent)); s.spriteName = sprite; return s; }
+	public static UILabel Label(string name, GameObject parent, string text = "") { UILabel l = Add<UILabel>(Obj(name, parent)); l.text = text; return l; }
+	public static T Sprite<T>(string name, GameObject parent, string sprite) where T : UISprite { T s = Add<T>(Obj(name, parent)); s.spriteName = sprite; return s; }
+	static UISprite Sprite(string name, GameObject parent, string sprite = "") => Sprite<UISprite>(name, parent, sprite);
 	static GameObject Panel(string name, GameObject parent = null, string clip = null, bool active = true)
 	{
 		GameObject p = Obj(name, parent, typeof(UIPanel));
