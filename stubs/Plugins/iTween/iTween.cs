@@ -7,13 +7,8 @@ using System.Collections.Generic;
 public class iTween : MonoBehaviour
 {
 	public enum LoopType { none, loop, pingPong }
-	public enum EaseType
-	{
-		easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInQuart, easeOutQuart, easeInOutQuart,
-		easeInQuint, easeOutQuint, easeInOutQuint, easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo,
-		easeInCirc, easeOutCirc, easeInOutCirc, linear, spring, easeInBounce, easeOutBounce, easeInOutBounce,
-		easeInBack, easeOutBack, easeInOutBack, easeInElastic, easeOutElastic, easeInOutElastic, punch
-	}
+	// the curves the game's scripts name, and the default one
+	public enum EaseType { linear, easeInCubic, easeOutQuint, easeOutSine, easeOutExpo, easeOutBounce }
 
 	static readonly List<iTween> tweens = new List<iTween>();
 
@@ -22,7 +17,7 @@ public class iTween : MonoBehaviour
 	float time, elapsed;
 	LoopType loop;
 	EaseType ease;
-	bool local, started, back;
+	bool started, back;
 	Vector3[] path;
 	Vector3 from, to;
 	object fromValue, toValue;
@@ -70,7 +65,6 @@ public class iTween : MonoBehaviour
 		tween.elapsed = -System.Convert.ToSingle(tween.Arg("delay") ?? 0f);
 		tween.loop = (LoopType)System.Enum.Parse(typeof(LoopType), (tween.Arg("looptype") ?? LoopType.none).ToString(), true);
 		tween.ease = (EaseType)System.Enum.Parse(typeof(EaseType), (tween.Arg("easetype") ?? EaseType.easeOutExpo).ToString(), true);
-		tween.local = (bool)(tween.Arg("islocal") ?? false);
 		tweens.Add(tween);
 	}
 
@@ -85,24 +79,16 @@ public class iTween : MonoBehaviour
 
 	void OnDestroy() { tweens.Remove(this); }
 
-	Vector3 Position
-	{
-		get { return local ? transform.localPosition : transform.position; }
-		set { if (local) transform.localPosition = value; else transform.position = value; }
-	}
-
 	// Reads the start values once the delay is over.
 	void Begin()
 	{
 		switch (kind) {
 		case "move":
-			path = (Vector3[])Arg("path") ?? new Vector3[] { Position, (Vector3)Arg("position") };
-			if (Arg("speed") != null)
-				time = PathLength() / System.Convert.ToSingle(Arg("speed"));
+			path = (Vector3[])Arg("path");
 			break;
 		case "scale": from = transform.localScale; to = (Vector3)Arg("scale"); break;
 		case "punchscale": from = transform.localScale; to = (Vector3)Arg("amount"); break;
-		case "shake": from = Position; to = (Vector3)Arg("amount"); break;
+		case "shake": from = transform.position; to = (Vector3)Arg("amount"); break;
 		case "fade":
 			tk2dSprite sprite = GetComponent<tk2dSprite>();
 			from.x = sprite != null ? sprite.color.a : GetComponent<Renderer>().material.color.a;
@@ -110,7 +96,6 @@ public class iTween : MonoBehaviour
 			break;
 		case "value": fromValue = Arg("from"); toValue = Arg("to"); break;
 		}
-		Send("onstart", null);
 	}
 
 	void Update()
@@ -139,10 +124,10 @@ public class iTween : MonoBehaviour
 	{
 		float e = Ease(ease, t);
 		switch (kind) {
-		case "move": Position = OnPath(e); break;
+		case "move": transform.position = OnPath(e); break;
 		case "scale": transform.localScale = from + (to - from) * e; break;
 		case "punchscale": transform.localScale = from + to * Punch(t); break;
-		case "shake": Position = t < 1 ? from + Vector3.Scale(to, new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f))) * (1 - t) : from; break;
+		case "shake": transform.position = t < 1 ? from + Vector3.Scale(to, new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f))) * (1 - t) : from; break;
 		case "fade":
 			float a = from.x + (to.x - from.x) * e;
 			tk2dSprite sprite = GetComponent<tk2dSprite>();
@@ -163,17 +148,11 @@ public class iTween : MonoBehaviour
 		Send("onupdate", null);
 	}
 
-	// Interpolates the ValueTo kinds: float, Vector3, Color.
+	// Interpolates the colour of a ValueTo.
 	object Value(float e)
 	{
-		if (fromValue is Color) {
-			Color a = (Color)fromValue, b = (Color)toValue;
-			return a + (b - a) * e;
-		}
-		if (fromValue is Vector3)
-			return (Vector3)fromValue + ((Vector3)toValue - (Vector3)fromValue) * e;
-		float f = System.Convert.ToSingle(fromValue);
-		return f + (System.Convert.ToSingle(toValue) - f) * e;
+		Color a = (Color)fromValue, b = (Color)toValue;
+		return a + (b - a) * e;
 	}
 
 	// Sends the callback's method name to its target (default: the tweened object) with its params, or with the given value.
@@ -209,33 +188,13 @@ public class iTween : MonoBehaviour
 
 	static float Ease(EaseType type, float t)
 	{
-		string n = type.ToString();
-		if (n == "linear")
-			return t;
-		if (n == "spring")
-			return 1 - Mathf.Cos(3 * Mathf.PI * t) * (1 - t) * (1 - t);
-		if (n == "punch")
-			return Punch(t);
-		if (n.StartsWith("easeInOut"))
-			return t < 0.5f ? EaseIn(n.Substring(9), 2 * t) / 2 : 1 - EaseIn(n.Substring(9), 2 - 2 * t) / 2;
-		if (n.StartsWith("easeOut"))
-			return 1 - EaseIn(n.Substring(7), 1 - t);
-		return EaseIn(n.Substring(6), t);
-	}
-
-	static float EaseIn(string curve, float t)
-	{
-		switch (curve) {
-		case "Quad": return t * t;
-		case "Cubic": return t * t * t;
-		case "Quart": return t * t * t * t;
-		case "Quint": return t * t * t * t * t;
-		case "Sine": return 1 - Mathf.Cos(t * Mathf.PI / 2);
-		case "Expo": return t <= 0 ? 0 : Mathf.Pow(2, 10 * t - 10);
-		case "Circ": return 1 - Mathf.Sqrt(1 - t * t);
-		case "Back": return t * t * (2.70158f * t - 1.70158f);
-		case "Bounce": return 1 - BounceOut(1 - t);
-		default: return t <= 0 || t >= 1 ? t : -Mathf.Pow(2, 10 * t - 10) * Mathf.Sin((10 * t - 10.75f) * 2 * Mathf.PI / 3); // Elastic
+		switch (type) {
+		case EaseType.easeInCubic: return t * t * t;
+		case EaseType.easeOutQuint: return 1 - Mathf.Pow(1 - t, 5);
+		case EaseType.easeOutSine: return Mathf.Sin(t * Mathf.PI / 2);
+		case EaseType.easeOutExpo: return t >= 1 ? 1 : 1 - Mathf.Pow(2, -10 * t);
+		case EaseType.easeOutBounce: return BounceOut(t);
+		default: return t;
 		}
 	}
 
