@@ -270,7 +270,8 @@ public class GameLogic
 	/// </summary>
 	public void TouchLogic(SpriteBun bun, int n)
 	{
-		if (!CanSwap(gameGrid[bun.Col, bun.Row])) {
+		if (!CanSwap(gameGrid[bun.Col, bun.Row])
+			|| (LoadingController.gameTarget.Set == TargetSet.Move && LoadingController.gameTarget.Rest <= 0)) {
 			holdBun = null;
 			return;
 		}
