@@ -205,6 +205,7 @@ public class UserDataController : MonoBehaviour
 		
 		// begin new game
 		LoadingController.gameStatus.totalScore = 0;
+		timeRest = 0f;
 		LoadingController.gameStatus.playStatus = PlayStatus.Play;
 	    StartCoroutine(StartGameState());
 		GameObject gobj=GameObject.Find("Panel-Target").gameObject;

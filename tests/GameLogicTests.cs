@@ -52,6 +52,24 @@ public class GameLogicTests : TestEnv
 		// the three cleared, the buns above fell three rows, new ones came in on top (Settle: no cell left empty)
 		for (int y = 0; y < 5; y++) Assert.Equal(before[3, y + 3], (int)At(3, y).Type.Set);
 		Assert.Equal(before[3, 2], (int)At(4, 2).Type.Set);
+
+		// no move left (the last one's buns may still be falling): no swap is taken
+		Paint((3, 0, 0), (3, 1, 0), (4, 2, 0));
+		LoadingController.gameTarget.Rest = 0;
+		Table.OnBunHit(At(4, 2).Bun);
+		Table.OnBunHit(At(3, 2).Bun);
+		Assert.Equal((0, BunState.Yes, BunState.Yes), (Goal.Rest, At(4, 2).Bun.Status, At(3, 2).Bun.Status));
+	}
+
+	[Fact]
+	public void TenRowBoardIsNotRefilledAndABunClearedAsItLandsLeavesNoCatchingShell()
+	{
+		Play(24);	// 10 rows, scored lines, no refill
+		Paint((3, 0, 0), (3, 1, 0), (4, 2, 0), (2, 0, 1), (3, 3, 1));
+		Commands.Execute("swap 4 2 3 2");	// column 3's line goes, (3,3) lands on row 0 and makes a line with (1,0) and (2,0)
+		TestEnv.Settle();
+		Assert.Equal((34, 6), (Goal.Rest, Board.Count(g => g.Type.Set == BunType.Empty)));
+		Assert.All(Board.Where(g => g.Type.Set == BunType.Empty), g => Assert.True(g.Bun.transform.localScale.x < 0.1f, "empty " + g.x + " " + g.y + " still has its size"));
 	}
 
 	[Fact]
