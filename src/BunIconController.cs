@@ -115,6 +115,7 @@ public class BunIconController : MonoBehaviour
 	
 	private void SetSpriteColor( Color newColor )
 	{
+		gameObject.transform.Find( "SlicedSpritePanel" ).GetComponent<UISlicedSprite>().color = newColor;
 	}
 
 	// set the Bun Type
