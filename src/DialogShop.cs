@@ -214,7 +214,7 @@ public class DialogShop : MonoBehaviour {
 		}
 		
 		
-		if((index >ItemLimit1) && GetItemState(ItemSelectState1) && LockItem1.spriteName.Equals("bun_empty")  && dbo.CoinNum()-Price1>=0)
+		if((index >ItemLimit1) && !buybomb1 && GetItemState(ItemSelectState1) && LockItem1.spriteName.Equals("bun_empty")  && dbo.CoinNum()-Price1>=0)
 		{
 			buyBombItem1.SetActive(true);
 			buybomb1 = true;
@@ -229,7 +229,7 @@ public class DialogShop : MonoBehaviour {
 		}
 		
 		
-		if(currentLevel >ItemLimit2 && GetItemState(ItemSelectState2) && LockItem2.spriteName.Equals("bun_empty") && dbo.CoinNum()-Price2>=0)  
+		if(currentLevel >ItemLimit2 && !buybomb2 && GetItemState(ItemSelectState2) && LockItem2.spriteName.Equals("bun_empty") && dbo.CoinNum()-Price2>=0)  
 		{
 			buyBombItem2.SetActive(true);
 			buybomb2 = true;
@@ -244,7 +244,7 @@ public class DialogShop : MonoBehaviour {
 		}
 		
 		
-		if(currentLevel >ItemLimit3 && GetItemState(ItemSelectState3) && LockItem3.spriteName.Equals("bun_empty") && dbo.CoinNum()-Price3>=0)  
+		if(currentLevel >ItemLimit3 && !buybomb3 && GetItemState(ItemSelectState3) && LockItem3.spriteName.Equals("bun_empty") && dbo.CoinNum()-Price3>=0)  
 		{
 			buyBombItem3.SetActive(true);
 			buybomb3 = true;
