@@ -1093,6 +1093,7 @@ public class SpriteBun : MonoBehaviour
         {
             return;
         }
+        bun.StopBounce();
         string strExplosion = string.Empty;
 
         Vector3 toDir = bun.transform.position;
