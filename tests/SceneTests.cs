@@ -83,7 +83,9 @@ public class SceneTests : TestEnv
 		Run("click Button-Item1");
 		Assert.Equal(305, Coins);
 		Assert.Null(Find("buyBombItem1"));
-		Run("click Button-Item1", "click Button-Play", "wait 2");
+		Run("click Button-Item1", "click Button-ShopClose", "wait 0.6", "click level_btn_2", "wait 0.6");
+		Assert.Equal(205, Coins);	// reopened: the booster picked is not bought again
+		Run("click Button-Play", "wait 2");
 		Assert.Equal(("EasyClixClassic", 1, 205), (Driver.CurrentScene, LoadingController.gameStatus.currentLevel, Coins));
 		Assert.Equal((22, 24), (Goal.Total, Goal.Rest));	// the booster's moves
 		Assert.Equal(0, new CoinDbo().GetToolNumByName(CoinDbo.KEY_TEMP_TOOL_STEP));
@@ -171,6 +173,22 @@ public class SceneTests : TestEnv
 	}
 
 	[Fact]
+	public void TimeLevelClockCountsDownAndStartsAgainOnTheNextLevel()
+	{
+		Play(12);
+		int rest = Goal.Rest;
+		Run("wait 3");
+		Assert.Equal((TargetSet.Time, 90), (Goal.Set, Goal.Total));
+		Assert.InRange(rest - Goal.Rest, 2, 4);
+		LoadingController.gameStatus.currentLevel = 16;	// stage clear's Next from here goes to level 18, also on time
+		LoadingController.gameStatus.playStatus = PlayStatus.Next;
+		GameLevelController.Instance.EnterGameNextLevel();
+		Driver.Step();
+		Assert.Equal((17, 80, 80), (LoadingController.gameStatus.currentLevel, Goal.Rest, Goal.Total));
+		NoErrors();
+	}
+
+	[Fact]
 	public void BlinkEffectsCycleTheirColourAndLabelsShowFpsAndClock()
 	{
 		GameObject g = new GameObject("Effects");
@@ -220,15 +238,20 @@ public class SceneTests : TestEnv
 		GameObject icon = new GameObject("Icon");
 		foreach (string n in new[] { "SpriteFace", "SpriteExp" }) new GameObject(n, typeof(UISprite)).transform.parent = icon.transform;
 		new GameObject("LabelNumber", typeof(UILabel)).transform.parent = icon.transform;
-		new GameObject("SlicedSpritePanel", typeof(UISlicedSprite)).transform.parent = icon.transform;
+		UISlicedSprite outline = new GameObject("SlicedSpritePanel", typeof(UISlicedSprite)).GetComponent<UISlicedSprite>();
+		outline.transform.parent = icon.transform;
 		BunIconController bic = icon.AddComponent<BunIconController>();
 		bic.SetBunType(2);
 		Assert.Equal(("bun-C", "expression-L-0"), (Sprite("SpriteFace"), Sprite("SpriteExp")));
+		Driver.Step();	// started
 		bic.NumberCount = 1;
 		Assert.True(bic.IsBlink);
 		Assert.Equal("1", Text("LabelNumber"));
+		Driver.Step(2);
+		Assert.True(outline.color.g < 1, "the outline blinks");
 		bic.NumberCount = 0;
 		Assert.False(bic.IsBlink);
+		Assert.Equal(Color.white, outline.color);
 		NoErrors();
 	}
 }
