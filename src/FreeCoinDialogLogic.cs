@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class FreeCoinDialogLogic : MonoBehaviour {
 public UILabel remianCoin;
+	public GameObject freeCoinDialog;
 	private CoinDbo dbo = new CoinDbo();
 
 	// Use this for initialization
@@ -30,7 +31,7 @@ public UILabel remianCoin;
 
 	public void OnFreeCoinShow()
 	{
-		GameObject dialogBox = GameObject.Find("Panel-FreeCoin");
+		GameObject dialogBox = freeCoinDialog;
 		if (dialogBox != null) {
 			dialogBox.SetActive(true);
 		}

@@ -106,7 +106,7 @@ public class GameLevelController : MonoBehaviour
 
         for (int i = 0; i < 7; i++)
         {
-            gsItems[i].gridWidth = (normalScreenWidth - normalBoardWidth * 2) / gsItems[i].columns;
+            gsItems[i].gridWidth = (float)(normalScreenWidth - normalBoardWidth * 2) / gsItems[i].columns;
             gsItems[i].bunScale = (gsItems[i].gridWidth) / normalBunWidth;
         }
 
@@ -519,6 +519,7 @@ public class GameLevelController : MonoBehaviour
             isBuyStep = true;
             Animation anim = panelStepTip.GetComponent<Animation>();
             panelStepTip.gameObject.SetActive(true);
+            anim["ShowDialogs"].speed = Mathf.Abs(anim["ShowDialogs"].speed);
             anim.Play("ShowDialogs");
             _isDark = true;
 
@@ -542,6 +543,7 @@ public class GameLevelController : MonoBehaviour
             LoadingController.gameTarget.Total += 3;
             LoadingController.gameTarget.Rest += 3;
             gameOver = true;
+            isBuyStep = false;
             LoadingController.gameStatus.playStatus = PlayStatus.Play;
         } else
         {
@@ -608,7 +610,7 @@ public class GameLevelController : MonoBehaviour
     /// </summary>
     public void OnGameOverShowed()
     {
-        LoadingController.gameStatus.playStatus = PlayStatus.Die;
+        LoadingController.gameStatus.playStatus = PlayStatus.Failed;
         iTween.Stop();
     }
 
@@ -686,7 +688,7 @@ public class GameLevelController : MonoBehaviour
         int row = (int)(jd["row"]);
         int col = (int)(jd["col"]);
 
-        float gridWidth = (normalScreenWidth - normalBoardWidth * 2) / col;
+        float gridWidth = (float)(normalScreenWidth - normalBoardWidth * 2) / col;
         float bunScale = (gridWidth) / normalBunWidth;
 
         GameSizeItem gs = new GameSizeItem(col, row, gridWidth, bunScale, 5);

@@ -54,7 +54,7 @@ public class PetFlyingLogic : MonoBehaviour {
 
     public void MoveOnCompleted(GameObject go) {
         isRotate = false;
-        go.transform.localRotation = new Quaternion(0, 0, 0, 0);
+        go.transform.localRotation = Quaternion.identity;
         float destroyTime = 0.6f;
         iTweenExtensions.PunchScale(go, new Vector3(60, 60, 1), destroyTime, 0f);
         //start the delayed removal

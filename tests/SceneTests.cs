@@ -137,6 +137,12 @@ public class SceneTests : TestEnv
 		Run("press 430 760", "release 430 760");
 		Assert.Null(Find("RocketFlare"));
 		Until(() => Score > before + 700, "the rockets hit buns");
+
+		GameObject panel = Find("ShopItem1").GetComponent<GuiDrag>().freeCoinDialog;	// hidden, as GuiDrag leaves it
+		FreeCoinDialogLogic free = new GameObject("FreeCoin", typeof(UILabel), typeof(FreeCoinDialogLogic)).GetComponent<FreeCoinDialogLogic>();
+		(free.remianCoin, free.freeCoinDialog) = (free.GetComponent<UILabel>(), panel);
+		free.OnFreeCoinShow();
+		Assert.True(panel.activeSelf);
 		NoErrors();
 	}
 
@@ -166,7 +172,11 @@ public class SceneTests : TestEnv
 		Until(() => Find("Panel-StepTip") != null, "the buy-moves tip");
 		Run("click Button-StepTip_Buy");
 		Assert.Equal((3, 110, PlayStatus.Play), (Goal.Rest, Coins, LoadingController.gameStatus.playStatus));
-		LoadingController.gameTarget.Rest = 0;	// once bought, out of moves again is the end
+		LoadingController.gameTarget.Rest = 0;	// out of moves again: offered again, shown forward
+		Until(() => LoadingController.gameStatus.playStatus == PlayStatus.Buying, "the buy-moves tip again");
+		Run("wait 0.6");
+		Assert.True(GameScene.Shown(Find("Panel-StepTip")));
+		Run("click Button-StepTip_Close");
 		Until(() => Find("Panel-GameOver") != null, "game over");
 		Assert.Equal(112, Coins);
 		NoErrors();
@@ -230,7 +240,7 @@ public class SceneTests : TestEnv
 		Assert.True(timed != null);
 		Driver.Step(20);
 		Assert.True(timed == null, "gone after a second");
-		Assert.Equal(new Vector3(100, 0, 0), pet.transform.position);
+		Assert.Equal((new Vector3(100, 0, 0), Quaternion.identity), (pet.transform.position, pet.transform.localRotation));	// spin undone
 		UnityEngine.Object.Destroy(drop);
 		Driver.Step(25);
 		Assert.True(bubble == null && pet == null, "the bubble goes with its last child, the pet after its punch");
