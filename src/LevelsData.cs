@@ -1,8 +1,8 @@
 /*
  * Keeps a list of score and star records, one per model value and level, in memory, and persists
  * it as XML through EasySave with encryption on. Both constructors load the saved list.
- * InitLevelData then checks the file and, when it was absent, seeds 3 model values by 80 levels
- * with zero scores and saves them. SetNewItem raises stored bests in memory only, so
+ * InitLevelData then checks the file and, when it was absent or unreadable, seeds 3 model values
+ * by 80 levels with zero scores and saves them. SetNewItem raises stored bests in memory only, so
  * SaveDataToFile must follow for a change to persist.
  */
 using UnityEngine;
@@ -56,8 +56,8 @@ public class LevelsData
 	
 	public void InitLevelData()
 	{
-		// InitDataWithFileName returns whether the file existed, not whether it loaded. A file
-		// that exists but fails to load is overwritten with the current list and not seeded.
+		// InitDataWithFileName returns whether the file existed and loaded. A file that exists
+		// but fails to load is seeded again like a missing one.
 		if(!InitDataWithFileName())
 		{
 			
@@ -134,10 +134,11 @@ public class LevelsData
 	
 	public bool SaveDataToFile(string fileName = "")
 	{
-		// A name changes only filePathName; the write still goes to shortFileName.
+		// A name changes the file that this and later saves and loads use.
 		if(string.Empty != fileName)
 		{
 			filePathName = Application.persistentDataPath + "/" + fileName;	
+			shortFileName = fileName;
 		}
 		
 		return CreateNewDataToFile();
@@ -153,6 +154,7 @@ public class LevelsData
 			if(!LoadDataFromFile())
 			{
 				CreateNewDataToFile();
+				flag = false;
 			}
 		}else{
 			CreateNewDataToFile();

@@ -41,7 +41,7 @@ public class SyvolinLocalLeaderboard
     public ulong GetScoreByIndex(int index)
     {
         ulong s = 0;
-        if (null != MyList && MyList.Count > 0)
+        if (null != MyList && MyList.Count > index)
         {
             s = MyList[index].GetScore;
             Debug.Log("Score1=" + s);
@@ -77,6 +77,8 @@ public class SyvolinLocalLeaderboard
                 return i;
             }
         }
+        if (count < maxRecordCount)
+            return count;
         return -1;
     }
 
@@ -116,7 +118,10 @@ public class SyvolinLocalLeaderboard
     public bool SaveDataToFile(string fileName = "")
     {
         if (String.Empty != fileName)
+        {
             filePathName = Application.persistentDataPath + "/" + fileName;
+            shortFileName = fileName;
+        }
         return CreateNewDataToFile();
     }
 

@@ -98,6 +98,15 @@ public class StoreTests : TestEnv
 		Assert.Equal(240, back.MyList.Count);
 		LevelsData.dataItem item = back.GetDataItem(85);
 		Assert.Equal((1, 5, 900UL, 2), (item.model, item.level, item.score, item.star));
+		Assert.True(back.SaveDataToFile("copy.dat"));	// a copy under a new name
+		Assert.Equal(900UL, new LevelsData("copy.dat").GetDataItem(85).score);
+
+		File.WriteAllText(Path.Combine(Application.persistentDataPath, Const.FILE_LEVEL_DATA), "unreadable");
+		Driver.Errors.Clear();
+		LevelsData broken = new LevelsData(Const.FILE_LEVEL_DATA);
+		broken.InitLevelData();	// seeded again
+		Assert.Equal(240, new LevelsData(Const.FILE_LEVEL_DATA).MyList.Count);
+		Assert.Equal((1, 5), (broken.GetDataItem(85).model, broken.GetDataItem(85).level));
 	}
 
 	[Fact]
@@ -116,5 +125,13 @@ public class StoreTests : TestEnv
 		SyvolinLocalLeaderboard back = new SyvolinLocalLeaderboard(Const.FILE_LEADERBOARD_CLASSIC);
 		Assert.Equal(lb.MyList.Select(r => r.GetName), back.MyList.Select(r => r.GetName));
 		Assert.Equal("p30", back.MyList[0].GetName);
+		back.DelRecordByIndex(0);
+		Assert.True(back.SaveDataToFile("copy.dat"));	// a copy under a new name
+		Assert.Equal(29UL, new SyvolinLocalLeaderboard("copy.dat").GetScoreByIndex(0));
+		Assert.Equal(30UL, new SyvolinLocalLeaderboard(Const.FILE_LEADERBOARD_CLASSIC).GetScoreByIndex(0));
+
+		SyvolinLocalLeaderboard few = new SyvolinLocalLeaderboard("few.dat");
+		foreach (ulong s in new ulong[] { 9, 4, 7 }) few.AddNewRecord(s);
+		Assert.Equal((0UL, 3), (few.GetScoreByIndex(5), few.GetRankWithScore(2)));	// past the end; room left at the bottom
 	}
 }
