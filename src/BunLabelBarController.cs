@@ -69,12 +69,12 @@ public class BunLabelBarController : MonoBehaviour
 		
 		goLabel.transform.parent = gameObject.transform;
 		goLabel.transform.localPosition = new Vector3 ( posWorld.x+89 , posWorld.y+46 , gameObject.transform.position.z ) ;
-		goLabel.transform.localRotation = new Quaternion( 0.0f, 0.0f, 0.0f,0.0f ); 
+		goLabel.transform.localRotation = Quaternion.identity; 
 		goLabel.gameObject.transform.localScale = new Vector3 ( 25f , 25f , 1 );
 		
 		UILabel uiLabel = goLabel.GetComponent<UILabel>();
 		if ( isDoubled ) {
-			uiLabel.text = uiLabel.text + "+" + ( score / 2 ) + "X2" ;
+			uiLabel.text = "+" + ( score / 2 ) + "X2" ;
 		} else {
 		uiLabel.text = "+" + score;
 		}

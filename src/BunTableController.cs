@@ -264,7 +264,7 @@ public class BunTableController : MonoBehaviour {
 		poolSpriteFrame = new GameObjectPool(bunFramePrefab, (uint)(Const.MAX_COLS_COUNT*Const.MAX_ROWS_COUNT), null, true);
 		poolSpriteCorner = new GameObjectPool(bunCorner, (uint)(Const.MAX_COLS_COUNT*Const.MAX_ROWS_COUNT), null, true);
 		poolEffectTypeA = new GameObjectPool(effectTypeA, (uint)(8*8), null, true);		
-		poolEffectTypeB = new GameObjectPool(effectTypeA, (uint)(8*8), null, true);
+		poolEffectTypeB = new GameObjectPool(effectType, (uint)(8*8), null, true);
 	}
 
 	/**************音乐*************/
@@ -710,7 +710,7 @@ public class BunTableController : MonoBehaviour {
 		GameObject go = poolSpriteCorner.Spawn (pos, Quaternion.identity);
 		go.transform.parent = bun.transform;
 
-		go.transform.localRotation = new Quaternion(0,0,0,0);
+		go.transform.localRotation = Quaternion.identity;
 		go.transform.localPosition = new Vector3(pos.x + 16 , pos.y- 16, pos.z);
 		go.transform.localScale = normalScaleVector3/2;
 		tk2dSprite spr = go.GetComponent<tk2dSprite>();

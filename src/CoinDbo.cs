@@ -161,7 +161,7 @@ public class CoinDbo {
 			Debug.Log(lastDay);
 			DateTime d1=DateTime.Parse(lastDay);
 			DateTime d2=DateTime.Now;
-			TimeSpan t=d2.Subtract(d1);
+			TimeSpan t=d2.Date.Subtract(d1.Date);
 			int diffDay = t.Days ;
 		 
 			Debug.Log("DiFF:"+diffDay);
@@ -222,7 +222,7 @@ public class CoinDbo {
 			Debug.Log(lastDay);
 			DateTime d1=DateTime.Parse(lastDay);
 			DateTime d2=DateTime.Now;
-			TimeSpan t=d2.Subtract(d1);
+			TimeSpan t=d2.Date.Subtract(d1.Date);
 			int diffDay = t.Days ;
 		 
 			Debug.Log("DiFF:"+diffDay);

@@ -167,22 +167,22 @@ public class DialogShop : MonoBehaviour {
 	{
 		if( currentLevel == 7 && PlayerPrefs.GetInt("bomb_tool",1) ==1)
 		{
-			PlayerPrefs.SetInt(CoinDbo.KEY_TOOL_BOMB, 1);
+			dbo.AddTool(CoinDbo.KEY_TOOL_BOMB, 1);
 			PlayerPrefs.SetInt("bomb_tool", 0);
 		}
 		if( currentLevel == 11 && PlayerPrefs.GetInt("cross_tool",1) ==1)
 		{
-			PlayerPrefs.SetInt(CoinDbo.KEY_TOOL_THUNDER, 1);
+			dbo.AddTool(CoinDbo.KEY_TOOL_THUNDER, 1);
 			PlayerPrefs.SetInt("cross_tool", 0);
 		}	
 		if( currentLevel == 13 && PlayerPrefs.GetInt("color_tool",1) ==1)
 		{
-			PlayerPrefs.SetInt(CoinDbo.KEY_TOOL_BALLOON, 1);
+			dbo.AddTool(CoinDbo.KEY_TOOL_BALLOON, 1);
 			PlayerPrefs.SetInt("color_tool", 0);
 		}	
 		if( currentLevel == 15 && PlayerPrefs.GetInt("push_tool",1) ==1)
 		{
-			PlayerPrefs.SetInt(CoinDbo.KEY_TOOL_BULLDOZER, 1);
+			dbo.AddTool(CoinDbo.KEY_TOOL_BULLDOZER, 1);
 			PlayerPrefs.SetInt("push_tool", 0);
 		}
 	}

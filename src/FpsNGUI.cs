@@ -19,6 +19,8 @@ public class FpsNGUI : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+	  // a paused frame (time scale 0) has no length to count
+	  if( Time.deltaTime <= 0 ) return;
 	  timeLeft -= Time.deltaTime;
 		accum += Time.timeScale / Time.deltaTime;
 		++frames;

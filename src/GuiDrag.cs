@@ -60,13 +60,13 @@ public class GuiDrag : MonoBehaviour
 		{
 				// lastTouchTime stays 0 until a touch arrives, so nothing happens before the first
 				// event. Once more than half a second passes with no new event, the sprite is
-				// restored and endEffectGroup runs. lastTouchTime is not cleared here, so this
-				// repeats every frame until PHASE_END sets it to 0.
+				// restored and endEffectGroup runs once, as PHASE_END does.
 				if(lastTouchTime > 0 && Time.time - lastTouchTime > 0.5f)
 				{
 						background.depth = orginalDepth;
 						this.gameObject.transform.localPosition = orginalPos;
 						this.gameObject.transform.localScale = orginalScl;
+						lastTouchTime = 0;
 						
 						BunTableController.Instance.endEffectGroup();
 				}

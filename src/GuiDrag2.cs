@@ -56,13 +56,13 @@ public class GuiDrag2 : MonoBehaviour
 		// Update is called once per frame
 		void Update()
 		{
-				// The restore repeats every frame after the timeout until an end phase sets
-				// lastTouchTime back to 0.
+				// The restore runs once after the timeout, as an end phase does.
 				if(lastTouchTime > 0 && Time.time - lastTouchTime > 0.5f)
 				{
 						background.depth = orginalDepth;
 						this.gameObject.transform.localPosition = orginalPos;
 						this.gameObject.transform.localScale = orginalScl;
+						lastTouchTime = 0;
 						
 						BunTableController.Instance.endEffectGroup();
 				}

@@ -160,20 +160,20 @@ public class GuiView
 				// after the next ReDraw or ReDrawByCenter.
 				viewRect = new Rect(l, t, width, height);
 
-				left += l;
-				top += t;
-				right += l;
-				bottom += t;
+				left = l;
+				top = t;
+				right = l + width;
+				bottom = t + height;
 		}
 
 		public virtual void ReDraw(Rect rect)
 		{
 				viewRect = rect;
 
-				left += rect.xMin;
-				top += rect.yMin;
-				right += rect.xMax;
-				bottom += rect.yMax;
+				left = rect.xMin;
+				top = rect.yMin;
+				right = rect.xMax;
+				bottom = rect.yMax;
 		}
 
 		public virtual void ReDrawByCenter(Vector2 center)
@@ -182,6 +182,8 @@ public class GuiView
 			// gets left 160, top 60 and ViewRect (160, 60, 80, 40).
 			left = center.x - this.Width / 2;
 			top = center.y - this.Height / 2;
+			right = left + this.Width;
+			bottom = top + this.Height;
 
 			viewRect = new Rect(left, top, this.Width, this.Height);
 		}

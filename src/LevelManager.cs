@@ -432,9 +432,9 @@ public class LevelManager : MonoBehaviour
 		if(tag==null||tag.Trim().Equals(string.Empty)){
 			return;
 		}else if (tag.Equals(TAG_SHOP_SURE)) {
-			StartGame(levelIndex);
-
 			ButtonSound ();
+
+			StartGame(levelIndex);
 			for(int i=0;i<chartsArray.Length;i++){
 				if(chartsArray[i]!=null){
 					coinDbo.BuyTool(chartsArray[i].Tag,1);
@@ -965,7 +965,7 @@ public class LevelManager : MonoBehaviour
 		
 		GUI.DrawTexture (backRect, BackButton); 
 		
-		if (GUI.RepeatButton (backRect, string.Empty, "back_button")) {
+		if (GUI.RepeatButton (backRect, string.Empty, "back_button") && !isBackGame) {
 			//按键的类型调整
 			float dw = backRect.width * 0.1f;//放大后与原图片的偏移
 			float dh = backRect.height * 0.1f; 

@@ -327,7 +327,7 @@ public class Levels : MonoBehaviour
 		GameObject effect = poolSpriteCorner.Spawn(gridPos, Quaternion.identity);
 		effect.transform.parent = this.gameObject.transform;
 		effect.transform.localPosition = new Vector3(gridPos.x, gridPos.y, gridPos.z);
-		effect.transform.localRotation = new Quaternion(0, 0, 0, 0);
+		effect.transform.localRotation = Quaternion.identity;
 		effect.transform.localScale = new Vector3(1, 1, 1);
 		
 		return effect;

@@ -37,16 +37,17 @@ public class MainMenuController : MonoBehaviour
         get { return MainMenuController.instance; }
     }
 
-    private UIWidget mainTitle;
-    private UIWidget easyButton;
-    private UIWidget normalButton;
-    private UIWidget hardButton;
-    private UIWidget easyButtonDim;
-    private UIWidget normalButtonDim;
-    private UIWidget hardButtonDim;
+    public UIWidget mainTitle;
+    public UIWidget easyButton;
+    public UIWidget normalButton;
+    public UIWidget hardButton;
+    public UIWidget easyButtonDim;
+    public UIWidget normalButtonDim;
+    public UIWidget hardButtonDim;
 
     void Awake()
     {
+        instance = this;
         ulong[] totalRewardSetting = new ulong[20] { 
             1, 2, 3, 4, 5, 6, 7, 8, 9, 10,
             11, 12, 13, 14, 15, 16, 17, 18, 19, 20
@@ -244,12 +245,15 @@ public class MainMenuController : MonoBehaviour
         }
     }
 
+    private bool isMusicMuted = false;
+
     /// <summary>
     /// Muting writes isMuted only after setMusic's 0.5 s delay, while unmuting writes 0 at once. If
-    /// the box is untoggled within that half second, the coroutine still leaves isMuted at 1.
+    /// the box is untoggled within that half second, the coroutine leaves isMuted at 0.
     /// </summary>
     public void OnMuteActivate2(bool isMuted)
     {
+        isMusicMuted = isMuted;
         if (isMuted)
         {
             StartCoroutine(setMusic());
@@ -264,7 +268,8 @@ public class MainMenuController : MonoBehaviour
     {
 
         yield return new WaitForSeconds(0.5f);
-        PlayerPrefs.SetInt("isMuted", 1);
+        if (isMusicMuted)
+            PlayerPrefs.SetInt("isMuted", 1);
     }
 
 

@@ -14,7 +14,7 @@ public class NowTimeUILabel : MonoBehaviour
   	void UpdateNowTime()
 	{
 	 	 
-			myLabel.text= System.DateTime.Now.ToString("hh:mm:ss");
+			myLabel.text= System.DateTime.Now.ToString("HH:mm:ss");
 	}
 	
 	// Update is called once per frame

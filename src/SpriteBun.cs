@@ -680,6 +680,7 @@ public class SpriteBun : MonoBehaviour
             go2.transform.position += toDir2;
             go2.transform.localScale = localScale2;
             go2.SetActive(true);
+            Destroy(go2, Const.TimeEffectDestoryDelay);
         }
     }
 
@@ -703,6 +704,7 @@ public class SpriteBun : MonoBehaviour
                 go2.transform.position += toDir2;
                 go2.transform.localScale = localScale2;
                 go2.SetActive(true);
+                Destroy(go2, Const.TimeEffectDestoryDelay);
 
                 Type = new TypeSet(Type.Effect, Type.Set, BunAction.Move, Type.Count);
 
@@ -1628,7 +1630,7 @@ public class SpriteBun : MonoBehaviour
             case BunEffect.Bombo_Four_V:
                 if (this.Type.Set > BunType.Empty)
                 {
-                    this.SetBunFaceImage(this.Type.Set.ToString() + "_4h");
+                    this.SetBunFaceImage(this.Type.Set.ToString() + "_4v");
                 }
                 break;
         }
