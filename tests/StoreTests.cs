@@ -102,7 +102,6 @@ public class StoreTests : TestEnv
 		Assert.Equal(900UL, new LevelsData("copy.dat").GetDataItem(85).score);
 
 		File.WriteAllText(Path.Combine(Application.persistentDataPath, Const.FILE_LEVEL_DATA), "unreadable");
-		Driver.Errors.Clear();
 		LevelsData broken = new LevelsData(Const.FILE_LEVEL_DATA);
 		broken.InitLevelData();	// seeded again
 		Assert.Equal(240, new LevelsData(Const.FILE_LEVEL_DATA).MyList.Count);
