@@ -200,7 +200,7 @@ public class DialogShop : MonoBehaviour {
 	public IEnumerator GotoPlayGame(int index) { 
 		yield return new WaitForSeconds(0f);
 		
-		LoadingController.paramInt = (int)this.clickedLevel;
+		LoadingController.paramInt = this.clickedLevel;
 		LoadingController.gameStatus.currentLevel = index;
 		
 		LoadingController.targetSceneName ="EasyClixClassic";

@@ -108,68 +108,68 @@ public class DialogStageClearController : MonoBehaviour {
 	IEnumerator StarEffect() {
 		if (LoadingController.gameStatus.stars == 1) {
 			yield return new WaitForSeconds (1.55f);
-			GameObject prefab1 = (GameObject)Resources.Load ("ring 19") as GameObject;
-			GameObject efA1 = Instantiate (prefab1) as GameObject;
+			GameObject prefab1 = (GameObject)Resources.Load ("ring 19");
+			GameObject efA1 = Instantiate (prefab1);
 			efA1.transform.position = firstStar.transform.position;
 			efA1.SetActive (true);
 			
-			GameObject prefab2 = (GameObject)Resources.Load ("Explosion 15") as GameObject;
-			GameObject efA2 = Instantiate (prefab2) as GameObject;
+			GameObject prefab2 = (GameObject)Resources.Load ("Explosion 15");
+			GameObject efA2 = Instantiate (prefab2);
 			efA2.transform.position = firstStar.transform.position;
 			efA2.SetActive (true);
 		} else if (LoadingController.gameStatus.stars == 2) {
 			yield return new WaitForSeconds (1.55f);
-			GameObject prefab1 = (GameObject)Resources.Load ("ring 19") as GameObject;
-			GameObject efA1 = Instantiate (prefab1) as GameObject;
+			GameObject prefab1 = (GameObject)Resources.Load ("ring 19");
+			GameObject efA1 = Instantiate (prefab1);
 			efA1.transform.position = firstStar.transform.position;
 			efA1.SetActive (true);
 			
-			GameObject prefab2 = (GameObject)Resources.Load ("Explosion 15") as GameObject;
-			GameObject efA2 = Instantiate (prefab2) as GameObject;
+			GameObject prefab2 = (GameObject)Resources.Load ("Explosion 15");
+			GameObject efA2 = Instantiate (prefab2);
 			efA2.transform.position = firstStar.transform.position;
 			efA2.SetActive (true);
 			
 			yield return new WaitForSeconds (0.55f);
-			GameObject prefab3 = (GameObject)Resources.Load ("ring 19") as GameObject;
-			GameObject efA3 = Instantiate (prefab3) as GameObject;
+			GameObject prefab3 = (GameObject)Resources.Load ("ring 19");
+			GameObject efA3 = Instantiate (prefab3);
 			efA3.transform.position = secondStar.transform.position;
 			efA3.SetActive (true);
 			
-			GameObject prefab4 = (GameObject)Resources.Load ("Explosion 15") as GameObject;
-			GameObject efA4 = Instantiate (prefab4) as GameObject;
+			GameObject prefab4 = (GameObject)Resources.Load ("Explosion 15");
+			GameObject efA4 = Instantiate (prefab4);
 			efA4.transform.position = secondStar.transform.position;
 			efA4.SetActive (true);
 		} else if (LoadingController.gameStatus.stars == 3) {
 			yield return new WaitForSeconds (1.55f);
-			GameObject prefab1 = (GameObject)Resources.Load ("ring 19") as GameObject;
-			GameObject efA1 = Instantiate (prefab1) as GameObject;
+			GameObject prefab1 = (GameObject)Resources.Load ("ring 19");
+			GameObject efA1 = Instantiate (prefab1);
 			efA1.transform.position = firstStar.transform.position;
 			efA1.SetActive (true);
 			
-			GameObject prefab2 = (GameObject)Resources.Load ("Explosion 15") as GameObject;
-			GameObject efA2 = Instantiate (prefab2) as GameObject;
+			GameObject prefab2 = (GameObject)Resources.Load ("Explosion 15");
+			GameObject efA2 = Instantiate (prefab2);
 			efA2.transform.position = firstStar.transform.position;
 			efA2.SetActive (true);
 			
 			yield return new WaitForSeconds (0.6f);
-			GameObject prefab3 = (GameObject)Resources.Load ("ring 19") as GameObject;
-			GameObject efA3 = Instantiate (prefab3) as GameObject;
+			GameObject prefab3 = (GameObject)Resources.Load ("ring 19");
+			GameObject efA3 = Instantiate (prefab3);
 			efA3.transform.position = secondStar.transform.position;
 			efA3.SetActive (true);
 			
-			GameObject prefab4 = (GameObject)Resources.Load ("Explosion 15") as GameObject;
-			GameObject efA4 = Instantiate (prefab4) as GameObject;
+			GameObject prefab4 = (GameObject)Resources.Load ("Explosion 15");
+			GameObject efA4 = Instantiate (prefab4);
 			efA4.transform.position = secondStar.transform.position;
 			efA4.SetActive (true);
 			
 			yield return new WaitForSeconds (0.85f);
-			GameObject prefab5 = (GameObject)Resources.Load ("ring 19") as GameObject;
-			GameObject efA5 = Instantiate (prefab5) as GameObject;
+			GameObject prefab5 = (GameObject)Resources.Load ("ring 19");
+			GameObject efA5 = Instantiate (prefab5);
 			efA5.transform.position = thirdStar.transform.position;
 			efA5.SetActive (true);
 			
-			GameObject prefab6 = (GameObject)Resources.Load ("Explosion 15") as GameObject;
-			GameObject efA6 = Instantiate (prefab6) as GameObject;
+			GameObject prefab6 = (GameObject)Resources.Load ("Explosion 15");
+			GameObject efA6 = Instantiate (prefab6);
 			efA6.transform.position = thirdStar.transform.position;
 			efA6.SetActive (true);
 		}

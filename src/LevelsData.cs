@@ -82,7 +82,7 @@ public class LevelsData
 		// model 1, level 5. A position at or past Count returns null.
 		if(MyList != null && MyList.Count > level)
 		{
-			item = (dataItem)MyList[level];
+			item = MyList[level];
 		}
 		
 		return item;

@@ -138,14 +138,14 @@ public class MainMenuController : MonoBehaviour
 
 
         // Mute or Unmute
-        GameObject goCkSound = GameObject.Find("Checkbox-Sound") as GameObject;
-        GameObject goCkMusic = GameObject.Find("Checkbox-Music") as GameObject;
+        GameObject goCkSound = GameObject.Find("Checkbox-Sound");
+        GameObject goCkMusic = GameObject.Find("Checkbox-Music");
 
         // The sound checkbox is ticked when isMutedBg is 0, the value OnMuteActivate writes when
         // muting. A missing key reads as 1, so the box starts unticked on the first run.
         if (null != goCkSound)
         {
-            UICheckbox ckSound = goCkSound.GetComponent<UICheckbox>() as UICheckbox;
+            UICheckbox ckSound = goCkSound.GetComponent<UICheckbox>();
             if (null != ckSound)
             {
                 int isMutedBgCheck = PlayerPrefs.GetInt("isMutedBg", 1);
@@ -164,7 +164,7 @@ public class MainMenuController : MonoBehaviour
         // means unticked.
         if (null != goCkMusic)
         {
-            UICheckbox ckMusic = goCkMusic.GetComponent<UICheckbox>() as UICheckbox;
+            UICheckbox ckMusic = goCkMusic.GetComponent<UICheckbox>();
             if (null != ckMusic)
             {
                 int isMutedSeCheck = PlayerPrefs.GetInt("isMuted", 0);

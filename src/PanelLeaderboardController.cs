@@ -41,7 +41,7 @@ public class PanelLeaderboardController : MonoBehaviour {
         foreach (Transform t in recordListRoot.transform) Destroy(t.gameObject);
         int n = 0;
         foreach (SyvolinLocalLeaderboard.LeaderboardItemRecord r in new SyvolinLocalLeaderboard(strConstStr).MyList) {
-            GameObject go = Instantiate(prefabByItem) as GameObject;
+            GameObject go = Instantiate(prefabByItem);
             go.transform.parent = recordListRoot.transform;
             go.GetComponent<RecordItemController>().SetInfo(++n, r.userName, r.userScore, r.submitTime);
         }

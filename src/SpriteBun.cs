@@ -549,7 +549,7 @@ public class SpriteBun : MonoBehaviour
         Vector3 scaleLeft = new Vector3(20, 20, 20);
 
         GameObject goEffectBallLeft = Resources.Load("mask ball 17") as GameObject;
-        GameObject goBallLeft = (GameObject)Instantiate(goEffectBallLeft);
+        GameObject goBallLeft = Instantiate(goEffectBallLeft);
         goBallLeft.transform.position = toDirLeft;
         goBallLeft.transform.position += positionIntervalLeft;
         goBallLeft.transform.localScale = scaleLeft;
@@ -575,7 +575,7 @@ public class SpriteBun : MonoBehaviour
             Vector3 scaleLeft2 = new Vector3(20, 20, 20);
 
             GameObject goEffectBallLeft2 = Resources.Load("mask ball 17") as GameObject;
-            GameObject goBallLeft2 = (GameObject)Instantiate(goEffectBallLeft2);
+            GameObject goBallLeft2 = Instantiate(goEffectBallLeft2);
             goBallLeft2.transform.position = toDirLeft2;
             goBallLeft2.transform.position += positionIntervalLeft2;
             goBallLeft2.transform.localScale = scaleLeft2;
@@ -675,7 +675,7 @@ public class SpriteBun : MonoBehaviour
 
             string strExplosion2 = "Explosion_Snow";
             GameObject goEffect2 = Resources.Load(strExplosion2) as GameObject;
-            GameObject go2 = (GameObject)Instantiate(goEffect2);
+            GameObject go2 = Instantiate(goEffect2);
             go2.transform.position = this.transform.position;
             go2.transform.position += toDir2;
             go2.transform.localScale = localScale2;
@@ -699,7 +699,7 @@ public class SpriteBun : MonoBehaviour
 
                 string strExplosion2 = "Explosion_Snow";
                 GameObject goEffect2 = Resources.Load(strExplosion2) as GameObject;
-                GameObject go2 = (GameObject)Instantiate(goEffect2);
+                GameObject go2 = Instantiate(goEffect2);
                 go2.transform.position = this.transform.position;
                 go2.transform.position += toDir2;
                 go2.transform.localScale = localScale2;
@@ -1203,7 +1203,7 @@ public class SpriteBun : MonoBehaviour
             Type.Effect = BunEffect.Bun;
         }
         GameObject goEffect = Resources.Load(strExplosion) as GameObject;
-        GameObject go = (GameObject)Instantiate(goEffect);
+        GameObject go = Instantiate(goEffect);
         go.transform.position = toDir;
         go.transform.position += positionInterval;
         go.transform.localScale = localScale;
@@ -1236,7 +1236,7 @@ public class SpriteBun : MonoBehaviour
         Vector3 localScale = this.transform.localScale * 1.6f;
 
         GameObject goEffect = Resources.Load(strExplosion) as GameObject;
-        GameObject go = (GameObject)Instantiate(goEffect);
+        GameObject go = Instantiate(goEffect);
         go.transform.position = toDir;
         go.transform.position += positionInterval;
         go.transform.localScale = localScale;
@@ -1252,7 +1252,7 @@ public class SpriteBun : MonoBehaviour
         Vector3 localScale = this.transform.localScale * 1.6f;
 
         GameObject goEffect = Resources.Load(strExplosion) as GameObject;
-        GameObject go = (GameObject)Instantiate(goEffect);
+        GameObject go = Instantiate(goEffect);
         go.transform.position = toDir;
         go.transform.position += positionInterval;
         go.transform.localScale = localScale;

@@ -181,7 +181,7 @@ public class SpriteBunFrame : MonoBehaviour
     {
         GameObject myObject = Resources.Load(res) as GameObject;
 
-        GameObject boxObject = (GameObject)GameObject.Instantiate(myObject);
+        GameObject boxObject = GameObject.Instantiate(myObject);
 
         boxObject.transform.position = this.gameObject.transform.position;
         // 防止在格子背景下
