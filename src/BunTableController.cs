@@ -952,8 +952,7 @@ public class BunTableController : MonoBehaviour {
 		RaycastHit hit = new RaycastHit();
 		Ray myRay = GameLevelController.Instance.GameCamera.ScreenPointToRay(pos);			
 		if (Physics.Raycast(myRay, out hit, float.PositiveInfinity, GameLevelController.Instance.GameCamera.cullingMask)) {
-			SpriteBun bun = hit.transform.GetComponent<SpriteBun>();
-			return bun;
+			return hit.transform.GetComponent<SpriteBun>();
 		}
 		return null;
 	}
@@ -1038,9 +1037,7 @@ public class BunTableController : MonoBehaviour {
 	public System.Collections.Generic.List<SpriteBun> GetAttackTargetList(){
 		System.Collections.Generic.List<SpriteBun> tList = new System.Collections.Generic.List<SpriteBun>();
 		for(int i=0; i<BunTableController.normalGridColumnCount; i++){
-			int TempMax = LoadingController.gameSize.rows;
-			int TempMin = LoadingController.curRowIndex;
-			int TempRoww = UnityEngine.Random.Range(TempMin, TempMax);
+			int TempRoww = UnityEngine.Random.Range(LoadingController.curRowIndex, LoadingController.gameSize.rows);
 			SpriteBun tTempBun = gameLogic.GameGrid[i, TempRoww].Bun;
 			if(tTempBun != null&&tTempBun.Type.Effect == BunEffect.Bun && tTempBun.Type.Set > BunType.Other && tTempBun.Status == BunState.Yes){
 				tList.Add(gameLogic.GameGrid[i, TempRoww].Bun);

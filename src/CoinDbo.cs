@@ -161,8 +161,7 @@ public class CoinDbo {
 			Debug.Log(lastDay);
 			DateTime d1=DateTime.Parse(lastDay);
 			DateTime d2=DateTime.Now;
-			TimeSpan t=d2.Date.Subtract(d1.Date);
-			int diffDay = t.Days ;
+			int diffDay = d2.Date.Subtract(d1.Date).Days;
 		 
 			Debug.Log("DiFF:"+diffDay);
 			if(diffDay==0){
@@ -222,8 +221,7 @@ public class CoinDbo {
 			Debug.Log(lastDay);
 			DateTime d1=DateTime.Parse(lastDay);
 			DateTime d2=DateTime.Now;
-			TimeSpan t=d2.Date.Subtract(d1.Date);
-			int diffDay = t.Days ;
+			int diffDay = d2.Date.Subtract(d1.Date).Days;
 		 
 			Debug.Log("DiFF:"+diffDay);
 			if(diffDay==0){

@@ -37,8 +37,7 @@ public class DialogDailyRewardScript : MonoBehaviour {
 
 			case 5:
 				box.spriteName = "day5_bg2";
-				int tmp = Random.Range(0,50);
-				dbo.AddCoin(tmp);
+				dbo.AddCoin(Random.Range(0,50));
 				break;
 			
 			default:

@@ -59,9 +59,8 @@ public class Levels : MonoBehaviour
 		totalStars.text = "" + db.GetTotalStar();
 		totalStars2.text = "240";
 		
-		int _TotalCoin = dbo.CoinNum();
 	   	UILabel TotalCoin = GameObject.Find("label_coin_number").GetComponent<UILabel>();
-		TotalCoin.text = _TotalCoin.ToString();
+		TotalCoin.text = dbo.CoinNum().ToString();
 		
 		panel_buycoins = GameObject.Find("panel_buycoins").GetComponent<UIPanel>();
 		

@@ -63,10 +63,9 @@ public class LevelsData
 			
 			for(int i = 0; i < 3; i ++)
 			{
-				ulong sc = 0;
 				for(int j = 0; j < 80; j ++)
 				{
-					AddNewItem(i, j, sc, 0);
+					AddNewItem(i, j, 0, 0);
 				}
 			}
 			
@@ -166,28 +165,23 @@ public class LevelsData
 	private string UTF8ByteArrayToString(byte[] characters) 
 	{
 		UTF8Encoding encoding = new UTF8Encoding();
-		string constructedString = encoding.GetString(characters);
-		return (constructedString);
+		return encoding.GetString(characters);
 	}
 	
 	private byte[] StringToUTF8ByteArray(string pXmlString) 
 	{
 		UTF8Encoding encoding = new UTF8Encoding();
-		byte[] byteArray = encoding.GetBytes(pXmlString);
-		return byteArray;
+		return encoding.GetBytes(pXmlString);
 	}
 	
 	private string SerializeObject(object pObject) 
 	{
-		string XmlizedString = null;
 		MemoryStream memoryStream = new MemoryStream();
 		XmlSerializer xs = new XmlSerializer(typeof(List<dataItem>));
 		XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
 		xs.Serialize(xmlTextWriter, pObject);
 		memoryStream = (MemoryStream)xmlTextWriter.BaseStream;
-		XmlizedString = UTF8ByteArrayToString(memoryStream.ToArray());
-		
-		return XmlizedString;
+		return UTF8ByteArrayToString(memoryStream.ToArray());
 	}
 	
 	private object DeserializeObject(string pXmlizedString) 

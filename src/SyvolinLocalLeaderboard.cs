@@ -94,8 +94,7 @@ public class SyvolinLocalLeaderboard
         // 排行榜极值剔除
         if (MyList.Count > maxRecordCount)
         {
-            int oldCount = MyList.Count;
-            MyList.RemoveRange(maxRecordCount, oldCount - maxRecordCount);
+            MyList.RemoveRange(maxRecordCount, MyList.Count - maxRecordCount);
         }
     }
 
@@ -156,29 +155,25 @@ public class SyvolinLocalLeaderboard
     {
 
         UTF8Encoding encoding = new UTF8Encoding();
-        string constructedString = encoding.GetString(characters);
-        return (constructedString);
+        return encoding.GetString(characters);
     }
 
     // 工具方法-按照UTF8-解码
     private Byte[] StringToUTF8ByteArray(string pXmlString)
     {
         UTF8Encoding encoding = new UTF8Encoding();
-        Byte[] byteArray = encoding.GetBytes(pXmlString);
-        return byteArray;
+        return encoding.GetBytes(pXmlString);
     }
 
     // 序列化为字符串
     private string SerializeObject(object pObject)
     {
-        string XmlizedString = null;
         MemoryStream memoryStream = new MemoryStream();
         XmlSerializer xs = new XmlSerializer(typeof(List<LeaderboardItemRecord>));
         XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
         xs.Serialize(xmlTextWriter, pObject);
         memoryStream = (MemoryStream)xmlTextWriter.BaseStream;
-        XmlizedString = UTF8ByteArrayToString(memoryStream.ToArray());
-        return XmlizedString;
+        return UTF8ByteArrayToString(memoryStream.ToArray());
     }
 
     // 反序列化
