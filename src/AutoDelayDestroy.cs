@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class AutoDelayDestroy : MonoBehaviour
 {
-	float counter;
+	float startTime;
 	void Start()
 	{
-		counter = Time.time;
+		startTime = Time.time;
 	}
 	
 	void Update()
 	{
-		if (Time.time - counter > 1f)
+		if (Time.time - startTime > 1f)
 			DestroyImmediate(this.gameObject);
 	}
 }

@@ -106,9 +106,9 @@ public class SpriteBun : MonoBehaviour
         isTishi = false;
         isNewDown = false;
 
-        x = this.transform.localScale.x;
-        y = this.transform.localScale.y;
-        z = this.transform.localScale.z;
+        baseScaleX = this.transform.localScale.x;
+        baseScaleY = this.transform.localScale.y;
+        baseScaleZ = this.transform.localScale.z;
         isdonghua = false;
         if (this.collider == null)
         {
@@ -121,13 +121,13 @@ public class SpriteBun : MonoBehaviour
         }
     }
     float size;
-    private float x, y, z;
+    private float baseScaleX, baseScaleY, baseScaleZ;
     private bool isdonghua;
     internal bool isTishi;
     private bool isNewDown;
     private bool isDownAni;
     private float px, py, pz;
-    private float a = 1.0f;
+    private float bounceTime = 1.0f;
 
 
     void Update()
@@ -160,29 +160,29 @@ public class SpriteBun : MonoBehaviour
             pz = this.transform.position.z;
 
             isdonghua = true;
-            a = 0.7f;
+            bounceTime = 0.7f;
             isTishi = false;
         }
 
         if (isdonghua)
         {
-            a -= Time.deltaTime;
+            bounceTime -= Time.deltaTime;
 
-            if (a > 0.5f)
+            if (bounceTime > 0.5f)
             {
                 size += Time.deltaTime * 1;
             }
 
-            else if (a > 0.3f)
+            else if (bounceTime > 0.3f)
             {
                 size -= Time.deltaTime * 1.3f;
             }
-            else if (a > 0.2f)
+            else if (bounceTime > 0.2f)
             {
                 size += Time.deltaTime * 1.2f;
             }
 
-            else if (a > 0.1)
+            else if (bounceTime > 0.1)
             {
                 size -= Time.deltaTime * 0.5f;
             }
@@ -205,7 +205,7 @@ public class SpriteBun : MonoBehaviour
 
                 LoadingController.isDown = false;
             }
-            this.transform.localScale = new Vector3(x - size, y + size, z);
+            this.transform.localScale = new Vector3(baseScaleX - size, baseScaleY + size, baseScaleZ);
             this.transform.position = new Vector3(px, py + size * 50, pz);
         }
 
@@ -213,38 +213,38 @@ public class SpriteBun : MonoBehaviour
         {
             pz = 442.978f;
             isDownAni = true;
-            this.a = 1;
+            this.bounceTime = 1;
             isNewDown = false;
         }
         if (isDownAni == true)
         {
-            a -= Time.deltaTime;
+            bounceTime -= Time.deltaTime;
 
-            if (a > 0.7f)
+            if (bounceTime > 0.7f)
             {
 
                 px = this.transform.position.x;
                 py = this.transform.position.y;
             }
-            else if (a > 0.5f)
+            else if (bounceTime > 0.5f)
             {
                 size -= Time.deltaTime * 0.8f;
 
                 this.transform.position = new Vector3(px, py + size * 50, pz);
             }
 
-            else if (a > 0.3f)
+            else if (bounceTime > 0.3f)
             {
                 size += Time.deltaTime * 1.1f;
                 this.transform.position = new Vector3(px, py + size * 50, pz);
             }
-            else if (a > 0.2f)
+            else if (bounceTime > 0.2f)
             {
                 size -= Time.deltaTime * 1.1f;
 
                 this.transform.position = new Vector3(px, py + size * 50, pz);
             }
-            else if (a > 0.1)
+            else if (bounceTime > 0.1)
             {
                 size += Time.deltaTime * 0.5f;
                 this.transform.position = new Vector3(px, py + size * 50, pz);
@@ -264,14 +264,14 @@ public class SpriteBun : MonoBehaviour
                 {
                     size = 0;
                     isDownAni = false;
-                    this.a = 1;
+                    this.bounceTime = 1;
 
                 }
                 LoadingController.isDown = false;
                 this.transform.position = new Vector3(px, py + size * 50, pz);
 
             }
-            this.transform.localScale = new Vector3(x - size, y + size, z);
+            this.transform.localScale = new Vector3(baseScaleX - size, baseScaleY + size, baseScaleZ);
         }
 
         switch (Status)
@@ -366,25 +366,25 @@ public class SpriteBun : MonoBehaviour
     public void OnTouchEvent(Hashtable ht)
     {
         string phase = (string)ht[GuiDrag.TOUCH_PHASE];
-        string name = (string)ht[GuiDrag.TOUCH_LAYER_NAME];
+        string layerName = (string)ht[GuiDrag.TOUCH_LAYER_NAME];
 
-        if (name == null || GetEffectByName(name) == BunEffect.Bun)
+        if (layerName == null || GetEffectByName(layerName) == BunEffect.Bun)
             return;
 
-        int drag = (int)ht[GuiDrag.TOUCH_LAYER_ID];
+        int touchLayer = (int)ht[GuiDrag.TOUCH_LAYER_ID];
 
         if (!LoadingController.isDragProp)
         {
-            drag = 1;
+            touchLayer = 1;
         }
 
 
-        if (drag > 1)
+        if (touchLayer > 1)
         {
             isDragMode = true;
 
             //开启工具组或道具组
-            BunTableController.Instance.updateEffectGroup(this, GetEffectByName(name));
+            BunTableController.Instance.updateEffectGroup(this, GetEffectByName(layerName));
 
             if (phase.Equals(GuiDrag.PHASE_END))
             {
@@ -395,12 +395,12 @@ public class SpriteBun : MonoBehaviour
                 BunEffect effect;
                 if (Type.Set > BunType.Empty)
                 {
-                    Type.Effect = GetEffectByName(name); ;
+                    Type.Effect = GetEffectByName(layerName); ;
                     effect = Type.Effect;
                 }
                 else
                 {
-                    effect = GetEffectByName(name);
+                    effect = GetEffectByName(layerName);
                 }
 
                 ConsumeToolByEffect(effect);
@@ -532,7 +532,7 @@ public class SpriteBun : MonoBehaviour
 
     public void PushEffectAction()
     {
-        int row = Row;
+        int neighbourRow = Row;
         LoadingController.gameStatus.playStatus = PlayStatus.Waiting;
 
         Type = new TypeSet(BunEffect.Bun, BunType.Empty, BunAction.Move, 0);
@@ -556,32 +556,32 @@ public class SpriteBun : MonoBehaviour
         goBallLeft.SetActive(true);
 
         BunTableController.Instance.DoPushEffectFromLeft(goBallLeft, targetDirLeft, Col, Row);
-        if (row - 1 >= 0)
+        if (neighbourRow - 1 >= 0)
         {
-            row -= 1;
+            neighbourRow -= 1;
         }
         else
         {
-            row += 1;
+            neighbourRow += 1;
         }
-        GridCell gcRight2 = BunTableController.Instance.GetGridCellByXY(7, row);
-        GridCell gcLeft2 = BunTableController.Instance.GetGridCellByXY(0, row);
-        if (gcRight2 != null)
+        GridCell gcNeighbourRight = BunTableController.Instance.GetGridCellByXY(7, neighbourRow);
+        GridCell gcNeighbourLeft = BunTableController.Instance.GetGridCellByXY(0, neighbourRow);
+        if (gcNeighbourRight != null)
         {
-            Vector3 toDirLeft2 = gcRight2.Bun.transform.position;
-            Vector3 targetDirLeft2 = gcLeft2.Bun.transform.position;
+            Vector3 toDirRight = gcNeighbourRight.Bun.transform.position;
+            Vector3 targetDirRight = gcNeighbourLeft.Bun.transform.position;
 
-            Vector3 positionIntervalLeft2 = new Vector3(0, 0, -5);
-            Vector3 scaleLeft2 = new Vector3(20, 20, 20);
+            Vector3 positionIntervalRight = new Vector3(0, 0, -5);
+            Vector3 scaleRight = new Vector3(20, 20, 20);
 
-            GameObject goEffectBallLeft2 = Resources.Load("mask ball 17") as GameObject;
-            GameObject goBallLeft2 = Instantiate(goEffectBallLeft2);
-            goBallLeft2.transform.position = toDirLeft2;
-            goBallLeft2.transform.position += positionIntervalLeft2;
-            goBallLeft2.transform.localScale = scaleLeft2;
-            goBallLeft2.SetActive(true);
+            GameObject goEffectBallRight = Resources.Load("mask ball 17") as GameObject;
+            GameObject goBallRight = Instantiate(goEffectBallRight);
+            goBallRight.transform.position = toDirRight;
+            goBallRight.transform.position += positionIntervalRight;
+            goBallRight.transform.localScale = scaleRight;
+            goBallRight.SetActive(true);
 
-            StartCoroutine(BunTableController.Instance.DoPushEffectFromRight(goBallLeft2, targetDirLeft2,Col, row));
+            StartCoroutine(BunTableController.Instance.DoPushEffectFromRight(goBallRight, targetDirRight,Col, neighbourRow));
         }
     }
 
@@ -668,19 +668,19 @@ public class SpriteBun : MonoBehaviour
             }
             SetBunImage();
 
-            Vector3 toDir2 = new Vector3(0, 0, -2);
-            Vector3 localScale2 = this.transform.localScale;
-            toDir2 += new Vector3(0, 0, -5);
-            localScale2 = new Vector3(4f, 4f, 4f);
+            Vector3 positionInterval = new Vector3(0, 0, -2);
+            Vector3 localScale = this.transform.localScale;
+            positionInterval += new Vector3(0, 0, -5);
+            localScale = new Vector3(4f, 4f, 4f);
 
-            string strExplosion2 = "Explosion_Snow";
-            GameObject goEffect2 = Resources.Load(strExplosion2) as GameObject;
-            GameObject go2 = Instantiate(goEffect2);
-            go2.transform.position = this.transform.position;
-            go2.transform.position += toDir2;
-            go2.transform.localScale = localScale2;
-            go2.SetActive(true);
-            Destroy(go2, Const.TimeEffectDestoryDelay);
+            string strExplosion = "Explosion_Snow";
+            GameObject goEffect = Resources.Load(strExplosion) as GameObject;
+            GameObject go = Instantiate(goEffect);
+            go.transform.position = this.transform.position;
+            go.transform.position += positionInterval;
+            go.transform.localScale = localScale;
+            go.SetActive(true);
+            Destroy(go, Const.TimeEffectDestoryDelay);
         }
     }
 
@@ -692,19 +692,19 @@ public class SpriteBun : MonoBehaviour
             if (Type.Count > 0)
             {
                 UnityEngine.Debug.Log(">>>>>>>>>>>>>>>>>>>>>");
-                Vector3 toDir2 = new Vector3(0, 0, -2);
-                Vector3 localScale2 = this.transform.localScale;
-                toDir2 += new Vector3(0, 0, -5);
-                localScale2 = new Vector3(4f, 4f, 4f);
+                Vector3 positionInterval = new Vector3(0, 0, -2);
+                Vector3 localScale = this.transform.localScale;
+                positionInterval += new Vector3(0, 0, -5);
+                localScale = new Vector3(4f, 4f, 4f);
 
-                string strExplosion2 = "Explosion_Snow";
-                GameObject goEffect2 = Resources.Load(strExplosion2) as GameObject;
-                GameObject go2 = Instantiate(goEffect2);
-                go2.transform.position = this.transform.position;
-                go2.transform.position += toDir2;
-                go2.transform.localScale = localScale2;
-                go2.SetActive(true);
-                Destroy(go2, Const.TimeEffectDestoryDelay);
+                string strExplosion = "Explosion_Snow";
+                GameObject goEffect = Resources.Load(strExplosion) as GameObject;
+                GameObject go = Instantiate(goEffect);
+                go.transform.position = this.transform.position;
+                go.transform.position += positionInterval;
+                go.transform.localScale = localScale;
+                go.SetActive(true);
+                Destroy(go, Const.TimeEffectDestoryDelay);
 
                 Type = new TypeSet(Type.Effect, Type.Set, BunAction.Move, Type.Count);
 
@@ -1027,7 +1027,7 @@ public class SpriteBun : MonoBehaviour
         {
             isDownAni = LoadingController.isDown = false;
             size = 0;
-            transform.localScale = new Vector3(x, y, z);
+            transform.localScale = new Vector3(baseScaleX, baseScaleY, baseScaleZ);
         }
     }
 
@@ -1071,19 +1071,19 @@ public class SpriteBun : MonoBehaviour
 
     void OnRebornMoveCompleted(GameObject go)
     {
-        SpriteBun component = go.GetComponent<SpriteBun>();
-        component.Status = BunState.Reborned;
+        SpriteBun bun = go.GetComponent<SpriteBun>();
+        bun.Status = BunState.Reborned;
     }
 
     void OnFallMoveCompleted(GameObject go)
     {
-        SpriteBun component = go.GetComponent<SpriteBun>();
-        component.Status = BunState.Falled;
+        SpriteBun bun = go.GetComponent<SpriteBun>();
+        bun.Status = BunState.Falled;
     }
     void OnLeftMoveCompleted(GameObject go)
     {
-        SpriteBun component = go.GetComponent<SpriteBun>();
-        component.Status = BunState.Lefed;
+        SpriteBun bun = go.GetComponent<SpriteBun>();
+        bun.Status = BunState.Lefed;
     }
     void MoveOnCompleted(GameObject go)
     {
@@ -1224,8 +1224,8 @@ public class SpriteBun : MonoBehaviour
 
     void AniDestroyBunCompleted(GameObject go)
     {
-        SpriteBun component = go.GetComponent<SpriteBun>();
-        component.Status = BunState.Died;
+        SpriteBun bun = go.GetComponent<SpriteBun>();
+        bun.Status = BunState.Died;
     }
 
     public void GatherEffect()
@@ -1294,7 +1294,7 @@ public class SpriteBun : MonoBehaviour
             case BunEffect.Bombo_T_Shape:
             case BunEffect.Bombo_Five:
                 imageName = "Bun_" + Type.Set;
-                Change2DTkImage2(BunBackAnim, "bun_gather");
+                Change2DTkImageAtBun(BunBackAnim, "bun_gather");
                 SetBackAnimActive(true);
                 GatherEffect();
                 break;
@@ -1396,7 +1396,7 @@ public class SpriteBun : MonoBehaviour
         }
         #endregion
     }
-    void Change2DTkImage2(tk2dSprite tkSprite, String imageName)
+    void Change2DTkImageAtBun(tk2dSprite tkSprite, String imageName)
     {
         #region
         if (null == BunEffectFloor)
