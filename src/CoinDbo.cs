@@ -56,8 +56,8 @@ public class CoinDbo {
 	public ArrayList GetTool(){
 		ArrayList tools = new ArrayList ();
 		foreach (KeyValuePair<string,BunEffect>item in EffectSet) {
-			int i=	 PlayerPrefs.GetInt (item.Key, 0);
-			if(i>0){
+			int count=	 PlayerPrefs.GetInt (item.Key, 0);
+			if(count>0){
 				EffectTool et;
 				et= new EffectTool();
 				et.toolName=item.Key;
@@ -159,9 +159,9 @@ public class CoinDbo {
 		string lastDay= PlayerPrefs.GetString (KEY_LAST_USE_DAY, string.Empty);
 		if (!lastDay.Equals (string.Empty)) {
 			Debug.Log(lastDay);
-			DateTime d1=DateTime.Parse(lastDay);
-			DateTime d2=DateTime.Now;
-			int diffDay = d2.Date.Subtract(d1.Date).Days;
+			DateTime lastDate=DateTime.Parse(lastDay);
+			DateTime now=DateTime.Now;
+			int diffDay = now.Date.Subtract(lastDate.Date).Days;
 		 
 			Debug.Log("DiFF:"+diffDay);
 			if(diffDay==0){
@@ -219,9 +219,9 @@ public class CoinDbo {
 		string lastDay= PlayerPrefs.GetString (KEY_LAST_USE_DAY, string.Empty);
 		if (!lastDay.Equals (string.Empty)) {
 			Debug.Log(lastDay);
-			DateTime d1=DateTime.Parse(lastDay);
-			DateTime d2=DateTime.Now;
-			int diffDay = d2.Date.Subtract(d1.Date).Days;
+			DateTime lastDate=DateTime.Parse(lastDay);
+			DateTime now=DateTime.Now;
+			int diffDay = now.Date.Subtract(lastDate.Date).Days;
 		 
 			Debug.Log("DiFF:"+diffDay);
 			if(diffDay==0){

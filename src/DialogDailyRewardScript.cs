@@ -11,10 +11,10 @@ public class DialogDailyRewardScript : MonoBehaviour {
 	}
 	
 	void Start () {
-		int fa = dbo.ComboDays();
-		if (fa > 0) {
+		int comboDays = dbo.ComboDays();
+		if (comboDays > 0) {
 			gameObject.GetComponent<Animation>().Play("ShowDialogs");
-			switch (fa) {
+			switch (comboDays) {
 			case 1:
 				sures[0].gameObject.SetActive(true);
 				dbo.AddCoin(5);

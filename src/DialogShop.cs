@@ -12,7 +12,7 @@ public class DialogShop : MonoBehaviour {
 	public UILabel TotalCoin,TotalCoinBar;
 	public int clickedLevel;
 	public GameObject panelBuyBomb;
-	private int num1,num2,num3;
+	private int tempStepCount,tempBombCount,tempTCount;
 	private string price1 = "false";
 	private string price2 = "false";
 	private string price3 = "false";
@@ -44,9 +44,9 @@ public class DialogShop : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		var _d = GameObject.Find("panel_shop");
+		var shopPanel = GameObject.Find("panel_shop");
 
-		if (_d != null){
+		if (shopPanel != null){
 
 			_colourinit += 0.01f;
 			if(_colourinit > 0.75f)
@@ -69,7 +69,7 @@ public class DialogShop : MonoBehaviour {
 				buyBombItem1.SetActive (true);
 				buybomb1 = true;
 				dbo.ConsumeCoin (Price1);
-				num1 = 1;
+				tempStepCount = 1;
 				SetItemState (ItemSelectState1, true);
 			}else{
 				BuyCoin();
@@ -77,7 +77,7 @@ public class DialogShop : MonoBehaviour {
 
 		} else if (buybomb1) {
 			dbo.AddCoin(Price1);
-			num1 = 0;
+			tempStepCount = 0;
 			buyBombItem1.SetActive(false);
 			buybomb1 = false;
 			SetItemState (ItemSelectState1, false);
@@ -94,7 +94,7 @@ public class DialogShop : MonoBehaviour {
 				buyBombItem2.SetActive(true);
 				buybomb2 = true;
 				dbo.ConsumeCoin(Price2);
-				num2 = 1;
+				tempBombCount = 1;
 				SetItemState(ItemSelectState2,true);
 			}else{
 				BuyCoin();
@@ -102,7 +102,7 @@ public class DialogShop : MonoBehaviour {
 
 		}else if (buybomb2) {
 			dbo.AddCoin(Price2);
-			num2 = 0;
+			tempBombCount = 0;
 			buyBombItem2.SetActive(false);
 			buybomb2 = false;
 			SetItemState(ItemSelectState2,false);
@@ -116,7 +116,7 @@ public class DialogShop : MonoBehaviour {
 				buyBombItem3.SetActive (true);
 				buybomb3 = true;
 				dbo.ConsumeCoin (Price3);
-				num3 = 1;
+				tempTCount = 1;
 				SetItemState (ItemSelectState3, true);
 			} else {
 				BuyCoin();
@@ -124,7 +124,7 @@ public class DialogShop : MonoBehaviour {
 
 		} else if (buybomb3) {
 			dbo.AddCoin(Price3);
-			num3 = 0;
+			tempTCount = 0;
 			buyBombItem3.SetActive (false);
 			buybomb3 = false;
 			SetItemState (ItemSelectState3, false);
@@ -148,15 +148,15 @@ public class DialogShop : MonoBehaviour {
 		yield return new WaitForSeconds(0f);
 		
 
-		if(num1 > 0)
+		if(tempStepCount > 0)
 		{
 			dbo.AddTool(CoinDbo.KEY_TEMP_TOOL_STEP, 1);
 		}
-		if(num2 > 0)
+		if(tempBombCount > 0)
 		{
 			dbo.AddTool(CoinDbo.KEY_TEMP_TOOL_BOMB, 1);
 		}
-		if(num3 > 0)
+		if(tempTCount > 0)
 		{
 			dbo.AddTool(CoinDbo.KEY_TEMP_TOOL_T, 1);
 		}
@@ -220,7 +220,7 @@ public class DialogShop : MonoBehaviour {
 			buybomb1 = true;
 			LockItem1.transform.localScale = new Vector3(42.00871f, 41.47695f, 1F);
 			dbo.ConsumeCoin(Price1);
-			num1 = 1;
+			tempStepCount = 1;
 			SetItemState(ItemSelectState1,true);
 		}
 
@@ -235,7 +235,7 @@ public class DialogShop : MonoBehaviour {
 			buybomb2 = true;
 			LockItem2.transform.localScale = new Vector3(42.00871f, 41.47695f, 1F);
 			dbo.ConsumeCoin(Price2);
-			num2 = 1;
+			tempBombCount = 1;
 			SetItemState(ItemSelectState2,true);
 		}
 
@@ -250,7 +250,7 @@ public class DialogShop : MonoBehaviour {
 			buybomb3 = true;
 			LockItem3.transform.localScale = new Vector3(42.00871f, 41.47695f, 1F);
 			dbo.ConsumeCoin(Price3);
-			num3 = 1;
+			tempTCount = 1;
 			SetItemState(ItemSelectState3,true);
 		}
 	}

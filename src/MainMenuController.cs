@@ -79,7 +79,7 @@ public class MainMenuController : MonoBehaviour
         // These defaults stay in force for the 3:2, 4:3, 5:4 and unknown ratios, whose cases
         // change nothing.
         float fov = 60f;
-        float my = 0;
+        float zOffset = 0;
 
         ScreenAspectRatio ar = SyvolinHelper.GetScreenAspectRatio();
 
@@ -87,15 +87,15 @@ public class MainMenuController : MonoBehaviour
         {
             case ScreenAspectRatio.AR_16_10_1920x1200:
                 fov = 63.25f;
-                my = -30.6f;
+                zOffset = -30.6f;
                 break;
             case ScreenAspectRatio.AR_16_9_1024x600:
                 fov = 66.5f;
-                my = -62f;
+                zOffset = -62f;
                 break;
             case ScreenAspectRatio.AR_16_9_854x480_960x540_1280x720_1920x1080_1024x576:
                 fov = 68.8f;
-                my = -84f;
+                zOffset = -84f;
                 break;
             case ScreenAspectRatio.AR_3_2_480x320_960x640:
                 break;
@@ -105,7 +105,7 @@ public class MainMenuController : MonoBehaviour
                 break;
             case ScreenAspectRatio.AR_5_3_800x480:
                 fov = 65.4f;
-                my = -52f;
+                zOffset = -52f;
                 break;
             case ScreenAspectRatio.AR_Unknown:
             default:
@@ -114,7 +114,7 @@ public class MainMenuController : MonoBehaviour
         }
 
         // The camera named "Camera-NGUI3D" gets the chosen field of view. Every other camera is
-        // shifted along world z by my instead. For example, on a 5:3 screen a camera at z 0 ends
+        // shifted along world z by zOffset instead. For example, on a 5:3 screen a camera at z 0 ends
         // up at z -52.
         Camera[] gcameras = Camera.allCameras;
 
@@ -125,7 +125,7 @@ public class MainMenuController : MonoBehaviour
             else
             {
                 Vector3 va = cc.transform.position;
-                cc.transform.position = new Vector3(va.x, va.y, va.z + my);
+                cc.transform.position = new Vector3(va.x, va.y, va.z + zOffset);
             }
         }
 
@@ -418,8 +418,8 @@ public class MainMenuController : MonoBehaviour
         LevelManager.currentChoose = ChooseLevel.SubLevel; //沒有 MainLevel，直接指定 SubLevel        
         LevelManager.clickedLevel = 1; //TimeAttack 模式選關為 SubLevel 1
 
-        LevelStart nLevelStart = new LevelStart(); //選 Sub Level 
-        nLevelStart.Start();
+        LevelStart levelStart = new LevelStart(); //選 Sub Level 
+        levelStart.Start();
     }
 
     private void MsgGotoPlayNightmare()
@@ -438,8 +438,8 @@ public class MainMenuController : MonoBehaviour
         LoadingController.paramInt = 2;
         LevelManager.currentChoose = ChooseLevel.SubLevel; //沒有 MainLevel，直接指定 SubLevel        
         LevelManager.clickedLevel = 2; //SubLeve 2
-        LevelStart nLevelStart = new LevelStart(); //選 Sub Level 
-        nLevelStart.Start();
+        LevelStart levelStart = new LevelStart(); //選 Sub Level 
+        levelStart.Start();
     }
 
 

@@ -44,9 +44,9 @@ public class ObjectOnMouseDownByTouchs : MonoBehaviour
             {
                 // layerid counts hits, not cameras. For example, with three cameras where only the
                 // third and first hit, the third gets 1 and the first gets 2.
-                int cc = Camera.allCameras.Length;
+                int cameraCount = Camera.allCameras.Length;
                 int layerid = 0;
-                for (int i = cc - 1; i >= 0; --i)
+                for (int i = cameraCount - 1; i >= 0; --i)
                 {
                     RaycastHit hit = new RaycastHit();
                     Ray ray = Camera.allCameras[i].ScreenPointToRay(Input.touches[0].position);
@@ -81,8 +81,8 @@ public class ObjectOnMouseDownByTouchs : MonoBehaviour
                         layerid++;
                         // Converted to a Vector3 with z 0 so receivers get the same type as the
                         // mouse branches' Input.mousePosition.
-                        Vector2 vv = Input.touches[0].position;
-                        touchParam.Add(GuiDrag.TOUCH_POSIT, new Vector3(vv.x, vv.y, 0));
+                        Vector2 touchPos = Input.touches[0].position;
+                        touchParam.Add(GuiDrag.TOUCH_POSIT, new Vector3(touchPos.x, touchPos.y, 0));
                         touchParam.Add(GuiDrag.TOUCH_LAYER_ID, layerid);
 
                         // From the second hit on, the name comes from lastHit, which by then is
@@ -125,9 +125,9 @@ public class ObjectOnMouseDownByTouchs : MonoBehaviour
         {
             // The press frame always reports PHASE_START, matching TouchPhase.Began on the touch
             // path.
-            int cc = Camera.allCameras.Length;
+            int cameraCount = Camera.allCameras.Length;
             int layerid = 0;
-            for (int i = cc - 1; i >= 0; --i)
+            for (int i = cameraCount - 1; i >= 0; --i)
             {
                 touchParam.Clear();
                 RaycastHit hit = new RaycastHit();
@@ -164,9 +164,9 @@ public class ObjectOnMouseDownByTouchs : MonoBehaviour
         else if (Input.GetButton("Fire1"))
         {
             // While the button is held, PHASE_DOWN is sent every frame, like a moving touch.
-            int cc = Camera.allCameras.Length;
+            int cameraCount = Camera.allCameras.Length;
             int layerid = 0;
-            for (int i = cc - 1; i >= 0; --i)
+            for (int i = cameraCount - 1; i >= 0; --i)
             {
                 touchParam.Clear();
                 RaycastHit hit = new RaycastHit();
@@ -205,9 +205,9 @@ public class ObjectOnMouseDownByTouchs : MonoBehaviour
         {
             // Release reports PHASE_END and skips the click-item swap, so the release goes to
             // whatever lies under the pointer.
-            int cc = Camera.allCameras.Length;
+            int cameraCount = Camera.allCameras.Length;
             int layerid = 0;
-            for (int i = cc - 1; i >= 0; --i)
+            for (int i = cameraCount - 1; i >= 0; --i)
             {
                 touchParam.Clear();
                 RaycastHit hit = new RaycastHit();

@@ -37,13 +37,13 @@ public class PanelLeaderboardController : MonoBehaviour {
 	
 	}
 
-    void LoadRecordListByType(string strConstStr) {
+    void LoadRecordListByType(string fileName) {
         foreach (Transform t in recordListRoot.transform) Destroy(t.gameObject);
-        int n = 0;
-        foreach (SyvolinLocalLeaderboard.LeaderboardItemRecord r in new SyvolinLocalLeaderboard(strConstStr).MyList) {
+        int rank = 0;
+        foreach (SyvolinLocalLeaderboard.LeaderboardItemRecord r in new SyvolinLocalLeaderboard(fileName).MyList) {
             GameObject go = Instantiate(prefabByItem);
             go.transform.parent = recordListRoot.transform;
-            go.GetComponent<RecordItemController>().SetInfo(++n, r.userName, r.userScore, r.submitTime);
+            go.GetComponent<RecordItemController>().SetInfo(++rank, r.userName, r.userScore, r.submitTime);
         }
     }
 

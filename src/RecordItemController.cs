@@ -36,12 +36,12 @@ public class RecordItemController : MonoBehaviour {
     /// yet. Rank 3 shows as "3.", and the date takes two lines, with the short date above the short
     /// time.
     /// </summary>
-    public void SetInfo(int n, string uname, ulong score, System.DateTime date) {
+    public void SetInfo(int rank, string uname, ulong score, System.DateTime date) {
         if (null == labNo) labNo = gameObject.transform.FindChild("Label-Item-No").GetComponent<UILabel>();
         if (null == labName) labName = gameObject.transform.FindChild("Label-Item-Name").GetComponent<UILabel>();
         if (null == labScoreLevel) labScoreLevel = gameObject.transform.FindChild("Label-Item-ScoreLevel").GetComponent<UILabel>();
         if (null == labDate) labDate = gameObject.transform.FindChild("Label-Item-Date").GetComponent<UILabel>();
-        labNo.text = n.ToString() + ".";
+        labNo.text = rank.ToString() + ".";
         labName.text = uname;
         labScoreLevel.text = score.ToString();
         labDate.text = date.ToShortDateString() + "\n" + date.ToShortTimeString();

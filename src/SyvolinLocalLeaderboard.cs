@@ -87,9 +87,9 @@ public class SyvolinLocalLeaderboard
     /// </summary>
     public void AddNewRecord(ulong score, string name = "")
     {
-        LeaderboardItemRecord i = new LeaderboardItemRecord(score, name);
-        MyList.Add(i);
-        MyList.Sort(new IComparerItemRecord());
+        LeaderboardItemRecord record = new LeaderboardItemRecord(score, name);
+        MyList.Add(record);
+        MyList.Sort(new ItemRecordComparer());
 
         // 排行榜极值剔除
         if (MyList.Count > maxRecordCount)
@@ -108,7 +108,7 @@ public class SyvolinLocalLeaderboard
         {
             MyList.RemoveAt(idx);
         }
-        MyList.Sort(new IComparerItemRecord());
+        MyList.Sort(new ItemRecordComparer());
     }
 
     /// <summary>
@@ -259,7 +259,7 @@ public class SyvolinLocalLeaderboard
     }
 
     // 针对排行榜，自定义注入式比较器
-    public class IComparerItemRecord : IComparer<LeaderboardItemRecord>
+    public class ItemRecordComparer : IComparer<LeaderboardItemRecord>
     {
         // 针对分数值，倒序排列
         public int Compare(LeaderboardItemRecord a, LeaderboardItemRecord b)

@@ -200,16 +200,14 @@ namespace tk2dRuntime.TileMap
 				int numRows = currentLayer.numRows;
 				int numColumns = currentLayer.numColumns;
 				
-				// The loop variable x counts rows and y counts columns. GetChunk takes the column
-				// first.
-				for (int x = 0; x < numRows; ++x)
+				for (int y = 0; y < numRows; ++y)
 				{
-					int baseY = x * currentLayer.divY;
-					for (int y = 0; y < numColumns; ++y)
+					int baseY = y * currentLayer.divY;
+					for (int x = 0; x < numColumns; ++x)
 					{
-						int baseX = y * currentLayer.divX;
-						SpriteChunk chunk = currentLayer.GetChunk(y, x);
-						ColorChunk colorChunk = tileMap.ColorChannel.GetChunk(y, x);
+						int baseX = x * currentLayer.divX;
+						SpriteChunk chunk = currentLayer.GetChunk(x, y);
+						ColorChunk colorChunk = tileMap.ColorChannel.GetChunk(x, y);
 						bool colorChunkUpdated = colorChunk != null && colorChunk.Dirty;
 						
 						if (buildIfHidden && !colorChunkUpdated && !chunk.Dirty)
