@@ -48,7 +48,7 @@ public class LevelManager : MonoBehaviour
 	private GuiView shopBombNum200;
 	private GuiButton shopSureButton;
 	private GuiLinearLayout totalCoinBar;
-	private GuiLinearLayout chartLayout1;
+	private GuiLinearLayout chartLayout;
 	private GuiButton shopItemBomb;
 	private GuiButton shopItemStep;
 	private GuiButton shopItemBulldozer;
@@ -251,18 +251,18 @@ public class LevelManager : MonoBehaviour
 		float startL = shopBgView.Left + (shopBgView.Width 
             - (shopCart.width * 3 + shopArrow.width) * realScale) / 2;
 		float startT = shopTitleView.Bottom;
-		chartLayout1 = new GuiLinearLayout (shopBgView.Left + Screen.width * 0.215f, shopTitleView.Bottom + Screen.height * 0.03f);
-		chartLayout1.addView (CreateChartView ("cart1"));
+		chartLayout = new GuiLinearLayout (shopBgView.Left + Screen.width * 0.215f, shopTitleView.Bottom + Screen.height * 0.03f);
+		chartLayout.addView (CreateChartView ("cart1"));
 		GuiView cart2 = CreateChartView ("cart2");
 		GuiView cart3 = CreateChartView ("cart3");
 		cart2.Margin = new Rect (Screen.width * 0.05f, 0, 0, 0);
-		chartLayout1.addView (cart2);
+		chartLayout.addView (cart2);
 		cart3.Margin = new Rect (Screen.width * 0.05f, 0, 0, 0);
-		chartLayout1.addView (cart3);
+		chartLayout.addView (cart3);
 		
-		GuiView cart1View = chartLayout1.findViewByTag ("cart1");
-		GuiView cart2View = chartLayout1.findViewByTag ("cart2");
-		GuiView cart3View = chartLayout1.findViewByTag ("cart3");
+		GuiView cart1View = chartLayout.findViewByTag ("cart1");
+		GuiView cart2View = chartLayout.findViewByTag ("cart2");
+		GuiView cart3View = chartLayout.findViewByTag ("cart3");
 		
 		shopItemStep = CreateProductView (itemStep);
 		shopItemStep.ReDrawByCenter (cart1View.ViewRect.center);
@@ -392,7 +392,7 @@ public class LevelManager : MonoBehaviour
 		shopBgView.OnDraw ();
 		shopTitleView.OnDraw ();
 		shopSureButton.OnDraw ();
-		chartLayout1.OnDraw ();
+		chartLayout.OnDraw ();
 		shopBombNum50.OnDraw ();
 		shopBombNum100.OnDraw ();
 		shopBombNum200.OnDraw ();
@@ -826,40 +826,40 @@ public class LevelManager : MonoBehaviour
 						
 						if (curIndex < numberSubLevelItems) {
 							//每个关卡对应的对象
-							Texture2D bcgT3 = sublevelIcons [0];
+							Texture2D bcgT = sublevelIcons [0];
 							//初始化是否为locked关卡图标
 							bool isLocked = false; 
 							
 							//设置每个按钮的样式
 							if (tmpUnlockedSubLevel.Contains (curIndex)) {
 								isLocked = false;//开启关卡Map按钮
-								bcgT3 = sublevelIcons [1];
+								bcgT = sublevelIcons [1];
 							}
-							Rect btnRect3;
+							Rect btnRect;
 							//设置关卡Map中每个格子的大小与位置
-							btnRect3 = new Rect ();
-							btnRect3.width = subLevelButtonWidth;//subLevelButtonWidth
-							btnRect3.height = btnRect3.width;
-							btnRect3.y = Screen.height*0.06f+(dY + btnRect3.height) * i + dY;
+							btnRect = new Rect ();
+							btnRect.width = subLevelButtonWidth;//subLevelButtonWidth
+							btnRect.height = btnRect.width;
+							btnRect.y = Screen.height*0.06f+(dY + btnRect.height) * i + dY;
 							
-							btnRect3.x = curPageLeft + (dX + btnRect3.width) * j;
+							btnRect.x = curPageLeft + (dX + btnRect.width) * j;
 							 
-							if (btnRect3.x > -btnRect3.width && btnRect3.x < Screen.width) { 
+							if (btnRect.x > -btnRect.width && btnRect.x < Screen.width) { 
 								//关卡按钮绘制
-								if (!isShowingBox && !isBuyCoinsBox&&GUI.Button (btnRect3, string.Empty, "trans_button") && !isLocked) {
+								if (!isShowingBox && !isBuyCoinsBox&&GUI.Button (btnRect, string.Empty, "trans_button") && !isLocked) {
 									touchTime = Time.time;
-									float dw = btnRect3.width * 0.1f;//放大后与原图片的偏移
-									float dh = btnRect3.height * 0.1f; 
+									float dw = btnRect.width * 0.1f;//放大后与原图片的偏移
+									float dh = btnRect.height * 0.1f; 
 									
-									btnRect3.width = btnRect3.width * 1.2f;
-									btnRect3.height = btnRect3.height * 1.2f;
+									btnRect.width = btnRect.width * 1.2f;
+									btnRect.height = btnRect.height * 1.2f;
 									
-									btnRect3.x = btnRect3.x - dw;
-									btnRect3.y = btnRect3.y - dh;
-									GUI.DrawTexture (btnRect3, bcgT3);
+									btnRect.x = btnRect.x - dw;
+									btnRect.y = btnRect.y - dh;
+									GUI.DrawTexture (btnRect, bcgT);
 									
 									if (!isLocked) {
-										GUI.Label (btnRect3, (curIndex + 1).ToString (), "label_number");
+										GUI.Label (btnRect, (curIndex + 1).ToString (), "label_number");
 									}
 									levelIndex = curIndex;
 									isTouch = false;//关闭滑动
@@ -868,16 +868,16 @@ public class LevelManager : MonoBehaviour
 									ButtonSound ();
 								} else {
 									//保持绘制对应的背景图
-									GUI.DrawTexture (btnRect3, bcgT3);
+									GUI.DrawTexture (btnRect, bcgT);
 								}
 								if (curIndex < subLevelsUnlocked [clickedLevel]) {
 									Rect outIconRect;
 									//设置关卡Map中每个格子的大小与位置
 									outIconRect = new Rect ();
-									outIconRect.width = btnRect3.width / 3;//subLevelButtonWidth
-									outIconRect.height = btnRect3.width / 2.3f;
-									outIconRect.x = btnRect3.x - Screen.width*0.04f;
-									outIconRect.y = btnRect3.y + btnRect3.height - btnRect3.width / 1.28f;
+									outIconRect.width = btnRect.width / 3;//subLevelButtonWidth
+									outIconRect.height = btnRect.width / 2.3f;
+									outIconRect.x = btnRect.x - Screen.width*0.04f;
+									outIconRect.y = btnRect.y + btnRect.height - btnRect.width / 1.28f;
 									curLevel = curIndex + 1;
 									int atomStart = curLevel % 100 % 10;
 									int tenStart = Mathf.FloorToInt (curLevel / 10) % 10;
@@ -918,17 +918,17 @@ public class LevelManager : MonoBehaviour
 								if (curIndex < starNumbers.Count) {
 									Rect starRect;
 									starRect = new Rect ();
-									starRect.width = btnRect3.width / 2.5f;
+									starRect.width = btnRect.width / 2.5f;
 									starRect.height = starRect.width; 
-									starRect.x = btnRect3.x- btnRect3.width/2.9f;
-									starRect.y = btnRect3.y + btnRect3.height-starRect.width/3.5f;
+									starRect.x = btnRect.x- btnRect.width/2.9f;
+									starRect.y = btnRect.y + btnRect.height-starRect.width/3.5f;
 									if (starNumbers [curIndex] > 0) {
 										for (int k = 0; k < 3; k++) {
-											starRect.x += starRect.width-btnRect3.width/12;
+											starRect.x += starRect.width-btnRect.width/12;
 											if(k%2==0){
-												starRect.y-=btnRect3.width/10;
+												starRect.y-=btnRect.width/10;
 											}else{
-												starRect.y+=btnRect3.width/10;
+												starRect.y+=btnRect.width/10;
 											}
 											Texture2D starIconT = k < starNumbers [curIndex] ? starIcons [0] : starIcons [1];
 											GUI.DrawTexture (starRect, starIconT);
@@ -981,31 +981,31 @@ public class LevelManager : MonoBehaviour
 		}
 		
 		//绘制star图标
-		Rect starRect2;
-		starRect2 = new Rect ();
-		starRect2.width = Screen.width * 0.175f;
-		starRect2.height = Screen.width * 0.165f;
-		starRect2.y = Screen.height*0.045f+(dY + subLevelButtonWidth) * 5 + dY + Screen.height*0.03f;
-		starRect2.y=backRect.y+backRect.height-starRect2.height-Screen.height*0.006f;
+		Rect totalStarRect;
+		totalStarRect = new Rect ();
+		totalStarRect.width = Screen.width * 0.175f;
+		totalStarRect.height = Screen.width * 0.165f;
+		totalStarRect.y = Screen.height*0.045f+(dY + subLevelButtonWidth) * 5 + dY + Screen.height*0.03f;
+		totalStarRect.y=backRect.y+backRect.height-totalStarRect.height-Screen.height*0.006f;
 		
-		int totalStr = totalStart;
+		int totalStars = totalStart;
 		
-		int atomStarStart = totalStr % 100 % 10;
-		int tenStarStart = Mathf.FloorToInt (totalStr / 10) % 10;
-		int hundedStarStart = Mathf.FloorToInt (totalStr / 100);
+		int atomStarStart = totalStars % 100 % 10;
+		int tenStarStart = Mathf.FloorToInt (totalStars / 10) % 10;
+		int hundedStarStart = Mathf.FloorToInt (totalStars / 100);
 		
 		Rect labelRect;
 		labelRect = new Rect (); 
 		labelRect.width = Screen.width * 0.07f;
 		labelRect.height = Screen.height * 0.055f;
-		starRect2.x = Screen.width - (startSubLevelLeft + (totalStr.ToString().Length + 4) * labelRect.width + starRect2.width);
-		labelRect.x = starRect2.x + starRect2.width;
+		totalStarRect.x = Screen.width - (startSubLevelLeft + (totalStars.ToString().Length + 4) * labelRect.width + totalStarRect.width);
+		labelRect.x = totalStarRect.x + totalStarRect.width;
 		labelRect.y = Screen.height*0.06f+(dY + subLevelButtonWidth) * 5 + dY + Screen.height*0.05f
 			+(Screen.width * 0.11f-Screen.height*0.05f)/2;
-		labelRect.y = starRect2.y+(starRect2.height-labelRect.height)/2;
-		GUI.DrawTexture (starRect2, BigStar);
+		labelRect.y = totalStarRect.y+(totalStarRect.height-labelRect.height)/2;
+		GUI.DrawTexture (totalStarRect, BigStar);
 		
-		switch(totalStr.ToString().Length){
+		switch(totalStars.ToString().Length){
 			case 1: iconT = levelIcons [atomStarStart];
 			GUI.DrawTexture (labelRect, iconT); 
 			iconT = levelIcons [levelIcons.Length - 1];

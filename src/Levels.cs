@@ -54,10 +54,10 @@ public class Levels : MonoBehaviour
 		}
 		
 		
-		UILabel totalStars = GameObject.Find("label_star_current").GetComponent<UILabel>();
-		UILabel totalStars2 = GameObject.Find("label_star_total").GetComponent<UILabel>();
-		totalStars.text = "" + db.GetTotalStar();
-		totalStars2.text = "240";
+		UILabel starCurrentLabel = GameObject.Find("label_star_current").GetComponent<UILabel>();
+		UILabel starTotalLabel = GameObject.Find("label_star_total").GetComponent<UILabel>();
+		starCurrentLabel.text = "" + db.GetTotalStar();
+		starTotalLabel.text = "240";
 		
 	   	UILabel TotalCoin = GameObject.Find("label_coin_number").GetComponent<UILabel>();
 		TotalCoin.text = dbo.CoinNum().ToString();
@@ -96,8 +96,8 @@ public class Levels : MonoBehaviour
 		UISprite progressBar = null;
 		for(int i = 1;i < 5; i ++)
 		{
-			string spriteName1 = "level_page"+i;
-			progressBar = GameObject.Find(spriteName1).GetComponent<UISprite>();		
+			string pageObjectName = "level_page"+i;
+			progressBar = GameObject.Find(pageObjectName).GetComponent<UISprite>();		
 			if(i == curPage)
 			{
 				progressBar.spriteName = "level_page_yes";
@@ -134,15 +134,15 @@ public class Levels : MonoBehaviour
 				isLocked = false;
 			}
 			
-			string spritename1 = "";
+			string buttonName = "";
 			if(isLocked){
-				spritename1 = "level_btn_no";
+				buttonName = "level_btn_no";
 			}else{
-				spritename1 = "level_btn_" + (curlevel + 1); //关卡从1开始
+				buttonName = "level_btn_" + (curlevel + 1); //关卡从1开始
 			}
 			
 			pButton = buttonArray[buttonTag-1];
-			pButton.name = spritename1;
+			pButton.name = buttonName;
 			pLabel = pButton.GetComponentInChildren<UILabel>();
 			// Every button needs children named image_level_bg, image_star_left,
 			// image_star_center, image_star_right and ring 26; Find returns null otherwise and the
@@ -256,7 +256,7 @@ public class Levels : MonoBehaviour
 		{
 			StartCoroutine(GotoMain());
 		}
-		int isMove = 0;
+		int direction = 0;
 		if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
 		{
 			if (Input.touchCount>0)
@@ -274,9 +274,9 @@ public class Levels : MonoBehaviour
 					// say from x 400 to 200, goes to the next page.
 					if (Mathf.Abs(touchBeginX - touchEndX) > 30) {
 						if(touchBeginX > touchEndX){
-							isMove = 1;
+							direction = 1;
 						}else{
-							isMove = -1;
+							direction = -1;
 						}
 					}
 				}
@@ -284,17 +284,17 @@ public class Levels : MonoBehaviour
 		}else{
 			if (Input.GetKeyDown(KeyCode.RightArrow))
 			{
-				isMove =  1;
+				direction =  1;
 			}
 			if (Input.GetKeyDown(KeyCode.LeftArrow))
 			{
-				isMove = -1;
+				direction = -1;
 			}
 		}
 		
-		if( isMove != 0)
+		if( direction != 0)
 		{	
-			curPage = curPage + isMove;
+			curPage = curPage + direction;
 			// Four pages of 20 cover the 80 levels; a swipe past either end still repaints the
 			// same page.
 			if(curPage <= 0)

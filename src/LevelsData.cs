@@ -145,21 +145,21 @@ public class LevelsData
 	
 	public bool InitDataWithFileName()
 	{
-		bool flag = false;
+		bool loaded = false;
 		
-		flag = FileIsExistsAtPath(filePathName);
-		if(flag)
+		loaded = FileIsExistsAtPath(filePathName);
+		if(loaded)
 		{
 			if(!LoadDataFromFile())
 			{
 				CreateNewDataToFile();
-				flag = false;
+				loaded = false;
 			}
 		}else{
 			CreateNewDataToFile();
 		}
 		
-		return flag;
+		return loaded;
 	}
 	
 	private string UTF8ByteArrayToString(byte[] characters) 
