@@ -190,7 +190,7 @@ public class BunTableController : MonoBehaviour {
 		audio.maxDistance = maxDistance;	
 		audio.PlayOneShot (audioClipTargetboard, volume);
 	}	
-	public void PlayTargetboard1()
+	public void PlayTargetboardUp()
 	{
 		audio.maxDistance = maxDistance;	
 		audio.PlayOneShot (audioClipTargetboardUp, volume);
@@ -329,9 +329,9 @@ public class BunTableController : MonoBehaviour {
 		}
 	}
 	public void gameAnimation(){
-		GameObject ss = GameObject.Find ("BunTable");	
-		Animation aa = ss.GetComponent<Animation> ();		
-		aa.Play("ShowBunTable");		
+		GameObject bunTable = GameObject.Find ("BunTable");	
+		Animation tableAnimation = bunTable.GetComponent<Animation> ();		
+		tableAnimation.Play("ShowBunTable");		
 	}
 	/// <summary>
 	/// 初始化设置游戏大小
@@ -528,8 +528,8 @@ public class BunTableController : MonoBehaviour {
 		bulldozerBun.transform.position = go.transform.position;
 		bulldozerBun.transform.localScale = normalScaleVector3*1.3f;
 		bulldozerBun.transform.parent = go.transform;
-		float deltaTime = Const.TimePushMove/8;
-		for (int i=0;i<8;i++) {
+		float deltaTime = Const.TimePushMove/Const.MAX_COLS_COUNT;
+		for (int i=0;i<Const.MAX_COLS_COUNT;i++) {
 			float time = i*deltaTime;
 			StartCoroutine(PushBunDie(time, i, y));
 		}
@@ -567,7 +567,7 @@ public class BunTableController : MonoBehaviour {
 		bulldozer.transform.position = go.transform.position;
 		bulldozer.transform.localScale = normalScaleVector3*1.3f;
 		bulldozer.transform.parent = go.transform;
-		float deltaTime = Const.TimePushMove/8;
+		float deltaTime = Const.TimePushMove/Const.MAX_COLS_COUNT;
 		for (int i=7; i>=0; i--) {
 			float time = (7-i)*deltaTime;
 			StartCoroutine(PushBunDie(time, i, y));
@@ -1035,15 +1035,15 @@ public class BunTableController : MonoBehaviour {
 	}
 
 	public System.Collections.Generic.List<SpriteBun> GetAttackTargetList(){
-		System.Collections.Generic.List<SpriteBun> tList = new System.Collections.Generic.List<SpriteBun>();
+		System.Collections.Generic.List<SpriteBun> targets = new System.Collections.Generic.List<SpriteBun>();
 		for(int i=0; i<BunTableController.normalGridColumnCount; i++){
-			int TempRoww = UnityEngine.Random.Range(LoadingController.curRowIndex, LoadingController.gameSize.rows);
-			SpriteBun tTempBun = gameLogic.GameGrid[i, TempRoww].Bun;
-			if(tTempBun != null&&tTempBun.Type.Effect == BunEffect.Bun && tTempBun.Type.Set > BunType.Other && tTempBun.Status == BunState.Yes){
-				tList.Add(gameLogic.GameGrid[i, TempRoww].Bun);
+			int row = UnityEngine.Random.Range(LoadingController.curRowIndex, LoadingController.gameSize.rows);
+			SpriteBun bun = gameLogic.GameGrid[i, row].Bun;
+			if(bun != null&&bun.Type.Effect == BunEffect.Bun && bun.Type.Set > BunType.Other && bun.Status == BunState.Yes){
+				targets.Add(gameLogic.GameGrid[i, row].Bun);
 			}
 		}
-		return tList;
+		return targets;
 	}
 	
 	public bool GetScoreLogic(int delCount, bool isHit) {

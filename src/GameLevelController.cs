@@ -257,8 +257,8 @@ public class GameLevelController : MonoBehaviour
             this._filledaprite2.color = new Vector4(0, 0, 0, _colourtint2);
         }
 
-        GameObject _filledsprite3father = GameObject.Find("DarkLayer-FullScreen1");
-        if (_filledsprite3father != null)
+        GameObject darkLayer = GameObject.Find("DarkLayer-FullScreen1");
+        if (darkLayer != null)
         {
             this._colourint3 += 0.015f;
             if (this._colourint3 > 0.75f)
@@ -475,9 +475,9 @@ public class GameLevelController : MonoBehaviour
     public void OnGameTableLoaded()
     { 
         SetEnableFontCamera(false);
-        StartCoroutine(SetEnableMainButtonByDelay(true, 2f));
+        StartCoroutine(SetEnableMenuButtonByDelay(true, 2f));
     }
-    IEnumerator SetEnableMainButtonByDelay(bool enabled, float delay)
+    IEnumerator SetEnableMenuButtonByDelay(bool enabled, float delay)
     {
         yield return new WaitForSeconds(delay);
         SetEnableMenuButton(enabled);
@@ -803,10 +803,10 @@ public class GameLevelController : MonoBehaviour
 
     public void showTableScreen(float s)
     {
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject obj = up.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
-        obj.Call("showTableScreen", "");
+        jo.Call("showTableScreen", "");
     }
     public IEnumerator tableScreen(float s)
     {
@@ -840,31 +840,31 @@ public class GameLevelController : MonoBehaviour
 
 
     public void ShareQQ() {
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject obj = up.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         
-        obj.Call("openShareGame", "1,_GameLevelController");
+        jo.Call("openShareGame", "1,_GameLevelController");
     }
 
     public void ShareWeiXin() {
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject obj = up.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         
-        obj.Call("openShareGame", "2,_GameLevelController");
+        jo.Call("openShareGame", "2,_GameLevelController");
     }
 
     public void PengYouQuan() {
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject obj = up.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
-        obj.Call("openShareGame", "3,_GameLevelController");
+        jo.Call("openShareGame", "3,_GameLevelController");
     }
 
     public void BuyCoin() {
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject obj = up.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
-        obj.Call ("showDodingPay", "_GameLevelController");
+        jo.Call ("showDodingPay", "_GameLevelController");
     }
 
     public void GetCoin(string integral) {

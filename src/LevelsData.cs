@@ -74,14 +74,14 @@ public class LevelsData
 	}
 	
 	//get
-	public dataItem GetDataItem(int level)
+	public dataItem GetDataItem(int index)
 	{
 		dataItem item = null;
-		// The argument is a list position, not a level number: with the seeded order, index 85 is
-		// model 1, level 5. A position at or past Count returns null.
-		if(MyList != null && MyList.Count > level)
+		// With the seeded order, index 85 is model 1, level 5. An index at or past Count returns
+		// null.
+		if(MyList != null && MyList.Count > index)
 		{
-			item = MyList[level];
+			item = MyList[index];
 		}
 		
 		return item;

@@ -225,7 +225,7 @@ public class UserDataController : MonoBehaviour
 
 		yield return new WaitForSeconds(0.5f);
         yield return new WaitForSeconds(0.4f);
-        BunTableController.Instance.PlayTargetboard1();
+        BunTableController.Instance.PlayTargetboardUp();
 
 	}
 	
