@@ -114,8 +114,8 @@ public class MainMenuController : MonoBehaviour
         }
 
         // The camera named "Camera-NGUI3D" gets the chosen field of view. Every other camera is
-        // shifted along world z by zOffset instead. For example, on a 5:3 screen a camera at z 0 ends
-        // up at z -52.
+        // shifted along world z by zOffset instead. For example, on a 5:3 screen a camera at z 0
+        // ends up at z -52.
         Camera[] gcameras = Camera.allCameras;
 
         foreach (Camera cc in gcameras)

@@ -96,17 +96,17 @@ public class RocketLogic : MonoBehaviour {
         }
         // For example, a value of 60 with stepNum 17 gives 3 and lights partArray[7], [6] and [5].
         // The cap keeps a larger value from indexing past the array.
-        int per = (int)(currentLiveValue / stepNum);
-        if (per > partCount)
+        int litPartCount = (int)(currentLiveValue / stepNum);
+        if (litPartCount > partCount)
         {
-            per = partCount;
+            litPartCount = partCount;
         }
         //sprite731bar-8
-        for (int i = 0; i < per; i++) {
+        for (int i = 0; i < litPartCount; i++) {
             partArray[partCount - (i + 1)].spriteName = texturePrefix + (partCount - (i));
         }
 
-        if (per == partCount)
+        if (litPartCount == partCount)
         {//add effect
             currentLiveValue = 0;
             newAddScore = 0;
@@ -154,22 +154,22 @@ public class RocketLogic : MonoBehaviour {
 
     public void launchRocket()
     {
-        List<SpriteBun> li = new List<SpriteBun>();
-        li = BunTableController.Instance.GetAttackTargetList();
+        List<SpriteBun> targets = new List<SpriteBun>();
+        targets = BunTableController.Instance.GetAttackTargetList();
 
-        for (int i = 0; i < li.Count; i++) {
-            RocketWaitForLaunch(li[i]);
+        for (int i = 0; i < targets.Count; i++) {
+            RocketWaitForLaunch(targets[i]);
         }
 
     }
 
     public void RocketWaitForLaunch(SpriteBun bun) {
         // Maps the bun through game-camera screen space into this camera's world space at depth
-        // 831. The fixed offset and scale then take it into rocket-local space, so a pBun of (0,
-        // 0) gives about (216.9, 389.8).
-        Vector3 pGUI = GameLevelController.Instance.GameCamera.WorldToScreenPoint(bun.transform.position);
-        Vector3 pBun = parentCamera.ScreenToWorldPoint(new Vector3(pGUI.x, pGUI.y, 831f));
-        Vector3 to = new Vector3((pBun.x + 256f) / 1.18f, (pBun.y + 460f) / 1.18f, gameObject.transform.localPosition.z);
+        // 831. The fixed offset and scale then take it into rocket-local space, so a worldPos of
+        // (0, 0) gives about (216.9, 389.8).
+        Vector3 screenPos = GameLevelController.Instance.GameCamera.WorldToScreenPoint(bun.transform.position);
+        Vector3 worldPos = parentCamera.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y, 831f));
+        Vector3 to = new Vector3((worldPos.x + 256f) / 1.18f, (worldPos.y + 460f) / 1.18f, gameObject.transform.localPosition.z);
         Debug.Log("::" + to.y);
         // rocketArray is indexed by bun.Col, so it needs an entry for every column. Two targets in
         // one column share a rocket, and the later MoveTo replaces the earlier target.

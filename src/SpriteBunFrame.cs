@@ -84,7 +84,7 @@ public class SpriteBunFrame : MonoBehaviour
             if (myBoard == null)
             {
                 SetUpBoard();
-                SetUpBoard2();
+                SetUpBoardOnSelf();
             }
             myBoard.SwitchCollectionAndSprite(myBoard.collection, myBoard.GetSpriteIdByName(imageName));
             State = BunFrameState.Borning;
@@ -153,7 +153,7 @@ public class SpriteBunFrame : MonoBehaviour
         }
     }
 
-    public void SetUpBoard2()
+    public void SetUpBoardOnSelf()
     {
         if (null == myBoard)
         {
@@ -179,15 +179,15 @@ public class SpriteBunFrame : MonoBehaviour
        */
     public void DropBoard(string res)
     {
-        GameObject myObject = Resources.Load(res) as GameObject;
+        GameObject dropPrefab = Resources.Load(res) as GameObject;
 
-        GameObject boxObject = GameObject.Instantiate(myObject);
+        GameObject dropObject = GameObject.Instantiate(dropPrefab);
 
-        boxObject.transform.position = this.gameObject.transform.position;
+        dropObject.transform.position = this.gameObject.transform.position;
         // 防止在格子背景下
-        boxObject.transform.position += new Vector3(0, 0, -5);
-        boxObject.transform.localScale = this.gameObject.transform.localScale;
-        boxObject.SetActive(true);
+        dropObject.transform.position += new Vector3(0, 0, -5);
+        dropObject.transform.localScale = this.gameObject.transform.localScale;
+        dropObject.SetActive(true);
     }
 
 

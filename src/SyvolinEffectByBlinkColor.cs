@@ -20,7 +20,7 @@ public class SyvolinEffectByBlinkColor : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		if (isBlinkedColor && objOwnerColor != null && null != objColorOwner)
+		if (isBlinkedColor && colorProperty != null && null != objColorOwner)
 		{
 			switch (stepBlink)
 			{
@@ -70,14 +70,14 @@ public class SyvolinEffectByBlinkColor : MonoBehaviour
 				break;
 			}
 			// 反射机制
-			objOwnerColor.SetValue(objColorOwner, new Color(red, green, blue, mColorAlpha), null);
+			colorProperty.SetValue(objColorOwner, new Color(red, green, blue, mColorAlpha), null);
 		}
 	}
 	
 	private Component objColorOwner;
 	
 	//定义一个属性给颜色
-	private PropertyInfo objOwnerColor;
+	private PropertyInfo colorProperty;
 	
 	//备份一下原色即化前颜色
 	private Color backBaseColor;
@@ -167,9 +167,9 @@ public class SyvolinEffectByBlinkColor : MonoBehaviour
 		
 		objColorOwner = gameObject.GetComponent(colorClassName);
 		
-		objOwnerColor = objColorOwner.GetType().GetProperty("color");
+		colorProperty = objColorOwner.GetType().GetProperty("color");
 		
-		backBaseColor = (Color)objOwnerColor.GetValue(objColorOwner, null);
+		backBaseColor = (Color)colorProperty.GetValue(objColorOwner, null);
 		
 		stepColor = step;
 		//开始颜色就改变了
@@ -186,9 +186,9 @@ public class SyvolinEffectByBlinkColor : MonoBehaviour
 		mColorAlpha = alpha;
 		objColorOwner = gameObject.GetComponent(colorClassName);
 		
-		objOwnerColor = objColorOwner.GetType().GetProperty("color");
+		colorProperty = objColorOwner.GetType().GetProperty("color");
 		
-		backBaseColor = (Color)objOwnerColor.GetValue(objColorOwner, null);
+		backBaseColor = (Color)colorProperty.GetValue(objColorOwner, null);
 		
 		stepColor = step;
 		//开始颜色就改变了
@@ -203,9 +203,9 @@ public class SyvolinEffectByBlinkColor : MonoBehaviour
 		}
 		
 		isBlinkedColor= false;
-		if(needToRestoreOldColor && null!=objOwnerColor)
+		if(needToRestoreOldColor && null!=colorProperty)
 		{
-			objOwnerColor.SetValue(objColorOwner, backBaseColor, null);
+			colorProperty.SetValue(objColorOwner, backBaseColor, null);
 		
 		}
 		
