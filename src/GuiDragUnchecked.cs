@@ -9,7 +9,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-public class GuiDrag2 : MonoBehaviour
+public class GuiDragUnchecked : MonoBehaviour
 {
 		public static string TOUCH_PHASE = "touch_phase";
 		public static string PHASE_DOWN = "phase_down";
