@@ -213,17 +213,17 @@ public class GuiDrag : MonoBehaviour
 				switch(toolId)
 				{
 						case 1:
-								dbo.ConsumeCoin(50);
+								dbo.ConsumeCoin(CoinDbo.PRICE_TOOL_BOMB);
 								break;
 						
 						case 2:
-							dbo.ConsumeCoin(100);
+							dbo.ConsumeCoin(CoinDbo.PRICE_TOOL_THUNDER);
 							break;
 						case 3:
-							dbo.ConsumeCoin(150);
+							dbo.ConsumeCoin(CoinDbo.PRICE_TOOL_BALLOON);
 							break;
 						case 4:
-							dbo.ConsumeCoin(200);
+							dbo.ConsumeCoin(CoinDbo.PRICE_TOOL_BULLDOZER);
 							break;
 				}
 		}
