@@ -59,8 +59,8 @@ public class Levels : MonoBehaviour
 		starCurrentLabel.text = "" + db.GetTotalStar();
 		starTotalLabel.text = "240";
 		
-	   	UILabel TotalCoin = GameObject.Find("label_coin_number").GetComponent<UILabel>();
-		TotalCoin.text = dbo.CoinNum().ToString();
+	   	UILabel coinLabel = GameObject.Find("label_coin_number").GetComponent<UILabel>();
+		coinLabel.text = dbo.CoinNum().ToString();
 		
 		panel_buycoins = GameObject.Find("panel_buycoins").GetComponent<UIPanel>();
 		
